@@ -1,0 +1,10 @@
+namespace LorviTro.Txt
+{
+  /// <summary>
+  /// Prefix written before hex digits.
+  /// </summary>
+  public enum HexPrefix
+  {
+    Nothing, PrefixX, Prefix0x, PrefixU
+  }
+}

@@ -1,0 +1,10 @@
+namespace LorviTro.Txt
+{
+  /// <summary>
+  /// Binary, current-culture or invariant comparison.
+  /// </summary>
+  public enum Ordinal
+  {
+    Binary, Current, Invariant
+  }
+}

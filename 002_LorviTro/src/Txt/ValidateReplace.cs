@@ -1,0 +1,10 @@
+namespace LorviTro.Txt
+{
+  /// <summary>
+  /// When a validated value replaces the source.
+  /// </summary>
+  public enum ValidateReplace
+  {
+    None, ReplaceNull, ReplaceValidated, ReplaceAlways
+  }
+}
