@@ -15,7 +15,7 @@ namespace LorviTro.Mem
     /// pointer, so callers must keep the memory fixed and readable for the whole count they pass
     /// in.
     /// </summary>
-    public static class Comp
+    public static partial class Comp
     {
         /// <summary>
         /// Returns the index of the last non-zero byte among the l bytes starting at p, or -1 when
