@@ -349,7 +349,8 @@ namespace ClienteCAS
             // analizamos el texto
             this.Cursor = Cursors.WaitCursor;
             // llamada al servicio de indexado de texto de yahoo
-            Uri uri = new Uri("http://api.search.yahoo.com/ContentAnalysisService/V1/termExtraction");
+            // the appSettings key TermExtractionUrl in app.config can point it elsewhere
+            Uri uri = new Uri(System.Configuration.ConfigurationManager.AppSettings["TermExtractionUrl"] ?? "http://api.search.yahoo.com/ContentAnalysisService/V1/termExtraction");
             HttpWebRequest postRequest = HttpWebRequest.Create(uri) as HttpWebRequest;
             postRequest.Method = "POST";
             postRequest.ContentType = "application/x-www-form-urlencoded";

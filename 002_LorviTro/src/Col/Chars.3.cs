@@ -19,34 +19,6 @@ namespace LorviTro.Col
 
 public sealed partial class Chars
 {
-    #region RemoveAll
-    /// <summary>
-    /// Removes all the arr matches, starting from array index 0 and to The end.
-    /// </summary>
-    /// <param name="arr">The array to search and remove.</param>
-    /// <returns>The times removed.</returns>
-    public unsafe int RemoveAll(char[] arr)
-    {
-        int num;
-
-        // An empty buffer, or one shorter than the sequence, can hold no match, so 0 is returned
-        // before anything is pinned.
-        if(_size == 0 || _size < (num = arr.Length))
-            return 0;
-
-        fixed(char* pt = _items)
-            fixed(char* parr = arr){
-
-                // Comp.Remove compacts the buffer in place, using the same pointer as source and
-                // destination. It writes the shortened length straight into _size through the out
-                // argument and returns the number of matches it dropped.
-                int res=
-                    Comp.Remove(false,pt,pt,pt,_size,out _size,
-                                parr,num,false,false);
-
-                return res;
-            }
-    }
     /// <summary>
     /// Removes all the arr matches, starting from startIndex and to The end.
     /// </summary>

@@ -8,6 +8,9 @@
  * caller's array instead of copying it. Array overloads pin their input and forward to the pointer
  * overloads, which do the bulk work through the General and Sort helpers.
  */
+using System.Collections.Generic;
+using System.Linq;
+using LorviTro.Txt;
 using System;
 using System.Runtime.CompilerServices;
 using LorviTro.Uti;
@@ -1088,5 +1091,971 @@ namespace LorviTro.Col
             EnsureAppend(4); fixed (char* a = _items) { a[_size] = item0; a[_size + 1] = item1; a[_size + 2] = item2; a[_size + 3] = item3; _size += 4; }
         }
         #endregion
+    /// <summary>
+    /// Removes all the arr matches, starting from array index 0 and to The end.
+    /// </summary>
+    /// <param name="arr">The array to search and remove.</param>
+    /// <returns>The times removed.</returns>
+    public unsafe int RemoveAll(char[] arr)
+    {
+        int num;
+
+        // An empty buffer, or one shorter than the sequence, can hold no match, so 0 is returned
+        // before anything is pinned.
+        if(_size == 0 || _size < (num = arr.Length))
+            return 0;
+
+        fixed(char* pt = _items)
+            fixed(char* parr = arr){
+
+                // Comp.Remove compacts the buffer in place, using the same pointer as source and
+                // destination. It writes the shortened length straight into _size through the out
+                // argument and returns the number of matches it dropped.
+                int res=
+                    Comp.Remove(false,pt,pt,pt,_size,out _size,
+                                parr,num,false,false);
+
+                return res;
+            }
+    }
+		//.....................................................................
+
+		//----------------------------------------------------------------------------
+		/// 
+		/// <summary>
+		/// Builds lines.
+		/// <para>---</para>
+		/// Construye líneas.
+		/// </summary>
+		/// 
+		//.........................................................................
+		public unsafe void ReFormat(bool trimLeft, bool trimRight, bool noBlankLines)
+		{
+			// An empty buffer has no lines to rebuild.
+			if (_size == 0) { return; }
+
+			//  If is (true) {noBlankLines, trimRight}, trimRight is ignored.
+			//  Si es (cierto) {noBlankLines, trimRight}, trimRight es ignorado.
+			bool line_trim;    //  Use of trimmed or not trimmed line.
+			bool trOut;        //  Use of trimLeft or trimRight to call Trim.
+			// With both noBlankLines and trimRight, lines come from FowardCrLf, and the right trim
+			// is dropped from the later Trim call, so trOut depends on trimLeft alone. Otherwise
+			// lines come from FowardParagraph(false), and a trim runs when either side is
+			// requested.
+			if (noBlankLines && trimRight)
+			{ line_trim = true; trimRight = false; trOut = trimLeft; }
+			else
+			{ line_trim = false; trOut = (trimLeft || trimRight); }
+
+			bool unix = Unix;
+			Heap tex;
+			char* pTex;
+			int iniLen = _size, len;
+			fixed (char* pArr = _items)
+			{
+				// The text is copied aside because the buffer is rebuilt from index 0 while the
+				// line views still point into the text. A stack buffer is used when the address of
+				// a local lies above General.MinimumStack and the text is under 8192 chars;
+				// otherwise Heap supplies the memory. stackalloc memory lasts until the method
+				// returns, so pTex stays valid after this block.
+				if (&iniLen > General.MinimumStack && iniLen < 8192)
+				{ char* pText = stackalloc char[iniLen]; pTex = pText; tex = null; }
+				else
+				{ tex = new Heap(iniLen * 2, false); pTex = (char*)tex.Pointer; }
+				General.Copy(pArr, pTex, iniLen);
+			}
+			// Clean the array
+			// Limpia el array
+			_size = 0;
+
+			// After _size is set to 0 the old text lives only in the copy. The line list starts
+			// with 4 entries when there are fewer than 16 chars, otherwise one per 16 chars plus
+			// 4; e.g. 1000 chars give 66.
+			PChars w = new PChars(iniLen < 16 ? 4 : (iniLen >> 4) + 4);
+			// a walks over the copy, and each Foward call returns the next line and advances a.
+			PChar a = new PChar(pTex, iniLen);
+			// From here on iniLen is reused as the total output length.
+			iniLen = 0;
+			PChar line;
+			// Cr is the length of the ending added to each line: 1 for LF, 2 for CR LF.
+			int Cr = unix ? 1 : 2;
+			while (true)
+			{
+				if (line_trim)
+				{ line = a.FowardCrLf(noBlankLines); }
+				else
+				{ line = a.FowardParagraph(false); }
+
+				// An empty line ends the loop when noBlankLines is set; otherwise only an empty
+				// line after a.Pointer has become null ends it, and blank lines met earlier are
+				// kept as empty entries.
+				if (line.Length == 0)
+				{
+					if (noBlankLines)
+					{ break; }
+					if (a.Pointer == (char*)0) { break; }
+				}
+				// A line that becomes empty after trimming is dropped under noBlankLines and adds
+				// nothing to the total.
+				if (trOut)
+				{
+					line = line.Trim(trimLeft, trimRight);
+					if (noBlankLines)
+					{ if (line.Length == 0) { continue; } }
+				}
+				w.Append(line);
+				// Each kept line adds its length plus its ending; e.g. lines of 5 and 0 chars on
+				// Windows sum to 9.
+				iniLen += line.Length + Cr;
+			}
+
+			// Every entry adds at least Cr, so iniLen is nonzero exactly when w holds a line and
+			// the do-while always has a first entry. Capacity is set to the total before the lines
+			// are appended.
+			if (iniLen != 0)
+			{
+				Capacity = iniLen;
+				iniLen = w.Length;
+				len = 0;
+				// w.Array is pinned to read the PChar entries, and iniLen now holds the entry
+				// count; empty entries are written as bare endings.
+				fixed (PChar* a3 = w.Array)
+				{
+					do
+					{
+						line = a3[len];
+						if (line.Length == 0)
+						{ AppendLine(); }
+						else
+						{ AppendLine(line.Pointer, line.Length); }
+					} while (++len != iniLen);
+				}
+			}
+			// Only a heap copy needs releasing; a stack copy ends with the method.
+			if (tex != null) { tex.Dispose(); }
+		}
+		//.....................................................................
+
+		//----------------------------------------------------------------------------
+		/// 
+		/// <summary>
+		/// Builds lines.
+		/// <para>---</para>
+		/// Construye líneas.
+		/// </summary>
+		/// 
+		//.........................................................................
+		public unsafe void ReFormat(int indent, char* pIndent, int normLength, char normFill,
+			bool fillBlank, bool trimLeft, bool trimRight, bool noBlankLines,
+			RemoveQuotesMode rMode, bool sBlToSp, bool tabToSp)
+		{
+			if (_size == 0) { return; }
+
+			// A nonzero indent must be positive. A null pIndent is replaced by indent spaces, and
+			// a pIndent above General.MaximumStack is copied into a stack buffer of indent chars;
+			// either way pIndent then points at indent chars that last until the method returns.
+			if (indent != 0)
+			{
+				if (indent < 0)
+				{ throw new ArgumentOutOfRangeException("indent", indent, Errors.NEGATIVE); }
+				if (pIndent == (char*)0 || pIndent > General.MaximumStack)
+				{
+					char* pWc = stackalloc char[indent];
+					if (pIndent == (char*)0)
+					{ General.Fill(pWc, indent, ' '); }
+					else
+					{ General.Copy(pIndent, pWc, indent); }
+					pIndent = pWc;
+				}
+			}
+
+			//  Filling text more right.
+			//  Rellenando texto más a la derecha.
+			bool rFill;
+			// A negative normLength asks for that width with the fill placed before the text.
+			// Example: with normFill '.', normLength -6 turns "abc" into "...abc", while 6 gives
+			// "abc...".
+			if (normLength < 0) { normLength = -normLength; rFill = true; }
+			else { rFill = false; }
+
+			// With neither indent nor width there is nothing for fillBlank to write on a blank
+			// line, so it is turned off.
+			if (fillBlank && normLength == 0 && indent == 0)
+			{ fillBlank = false; }
+
+			// The combined trim and quote-removal pass runs when any of them is requested.
+			bool trimOut = trimLeft || trimRight || (rMode != RemoveQuotesMode.NoRemove);
+			Heap tex;
+			char* pTex;
+			int iniLen = _size;
+			// Cr is the output size of a line apart from its text: ending, indent and fixed width.
+			// Example: Windows, indent 4 and normLength 10 give 16 per line; with normLength 0
+			// each line's own length is added later.
+			int Cr = (Unix ? 1 : 2) + indent + normLength;
+			int len;
+			fixed (char* pArr = _items)
+			{
+				// The text is copied to the stack below 8192 chars when the address of a local is
+				// above General.MinimumStack, and to a Heap block otherwise, since the buffer is
+				// emptied and rebuilt while lines still point into the copy.
+				if (&iniLen > General.MinimumStack && iniLen < 8192)
+				{ char* pText = stackalloc char[iniLen]; pTex = pText; tex = null; }
+				else
+				{ tex = new Heap(iniLen * 2, false); pTex = (char*)tex.Pointer; }
+				General.Copy(pArr, pTex, iniLen);
+			}
+			// Clean the array
+			// Limpia el array
+			_size = 0;
+
+			// The line list capacity follows the same rule as in the first overload.
+			PChars w = new PChars(iniLen < 16 ? 4 : (iniLen >> 4) + 4);
+			PChar a = new PChar(pTex, iniLen);
+			iniLen = 0;
+			PChar line;
+			while (true)
+			{
+				line = a.FowardCrLf(noBlankLines);
+
+				// The same end rule as the first overload applies: an empty line stops the loop
+				// under noBlankLines, and otherwise only the null pointer of a stops it.
+				if (line.Length == 0)
+				{
+					if (noBlankLines)
+					{ break; }
+					if (a.Pointer == (char*)0) { break; }
+				}
+				if (trimOut)
+				{
+					// A new PChar applies rMode and the trims in one pass; a line emptied by them
+					// is skipped under noBlankLines.
+					line = new PChar(line.Pointer, line.Length, rMode, trimLeft, trimRight);
+					if (noBlankLines)
+					{ if (line.Length == 0) { continue; } }
+				}
+
+				if (line.Length != 0)
+				{
+					// A line longer than a nonzero normLength is cut to that width before the
+					// scan, so only the kept chars are converted.
+					if (line.Length > normLength && normLength != 0)
+					{ line.Length = normLength; }
+
+					len = 0;
+					do
+					{
+						// Each char is rewritten in place and the length never changes. NUL,
+						// vertical tab and form feed always become a space; a tab becomes one only
+						// with tabToSp; the listed Unicode separators become spaces only with
+						// sBlToSp.
+						switch (line.Pointer[len])
+						{
+						case (char)0x00:     /*virtual NUL*/
+						case (char)0x0B:     /*v tab*/
+						case (char)0x0C:     /*form feed*/
+							// Convert to space
+						case (char)0x20:     // Space
+							line.Pointer[len] = ' '; break;
+						case (char)0x09:     // tab (0x9)
+							if (tabToSp) { goto case (char)0x20; }
+							break;
+							// Some separators are considered as spaces.
+							// Algunos separadores son considerados como espacios.
+						case (char)0x0085:   // Next line
+						case (char)0x00A0:   // No-break space
+						case (char)0x1680:   // Ogham space mark
+						case (char)0x2000:   // En space
+						case (char)0x2001:   // Em quad
+						case (char)0x2002:   // En space
+						case (char)0x2003:   // Em space
+						case (char)0x2004:   // Three-per-em space
+						case (char)0x2005:   // Four-per-em space
+						case (char)0x2006:   // Six-per-em space
+						case (char)0x2007:   // Figure space
+						case (char)0x2008:   // Punctuation space
+						case (char)0x2009:   // Thin space
+						case (char)0x200A:   // Hair space
+						case (char)0x200B:   // Zero width space
+						case (char)0x2028:   // Line separator
+						case (char)0x2029:   // Paragraph separator
+						case (char)0x202F:   // Narrow no-break space
+						case (char)0x3000:   // Ideographic space
+						case (char)0xFEFF:   // Zero width no-break space
+							if (sBlToSp) { goto case (char)0x20; }
+							break;
+						}
+					} while (++len != line.Length);
+				}
+				w.Append(line);
+
+				// A fixed width makes every line cost exactly Cr; without one, the line's own
+				// length is added.
+				iniLen += Cr;
+				if (normLength == 0)
+				{ iniLen += line.Length; }
+			}
+
+			// The total, nonzero whenever a line was collected, sets Capacity before the lines are
+			// written back from the pinned list.
+			if (iniLen != 0)
+			{
+				Capacity = iniLen;
+				iniLen = w.Length;
+				len = 0;
+				fixed (PChar* a3 = w.Array)
+				{
+					do
+					{
+						line = a3[len];
+						if (line.Length == 0)
+						{
+							// With fillBlank a blank line is written as the indent plus normLength
+							// fill chars before its ending; without it only the ending is written.
+							if (fillBlank)
+							{
+								if (indent != 0)
+								{ Append(pIndent, indent); }
+								if (normLength != 0)
+								{ Append(normFill, normLength); }
+							}
+							AppendLine();
+						}
+						else
+						{
+							// Non-blank lines get the indent first. A line shorter than normLength
+							// is padded by normLength minus its length, on the side chosen by
+							// rFill; lines already at the width, or with no width set, are written
+							// as they are with their ending.
+							if (indent != 0) { Append(pIndent, indent); }
+							if (normLength != 0 && line.Length != normLength)
+							{
+								if (rFill)
+								{
+									Append(normFill, normLength - line.Length);
+									Append(line.Pointer, line.Length);
+								}
+								else
+								{
+									Append(line.Pointer, line.Length);
+									Append(normFill, normLength - line.Length);
+								}
+								AppendLine();
+							}
+							else
+							{ AppendLine(line.Pointer, line.Length); }
+						}
+					} while (++len != iniLen);
+				}
+			}
+			// Releases the heap copy when one was used.
+			if (tex != null) { tex.Dispose(); }
+		}
+		//.....................................................................
+
+		//----------------------------------------------------------------------------
+		/// 
+		/// <summary>
+		/// Builds lines.
+		/// <para>---</para>
+		/// Construye líneas.
+		/// </summary>
+		/// 
+		//.........................................................................
+		public unsafe void ReFormat(int indent, char* pIndent, int normLength, char normFill,
+			bool fillBlank, bool trimLeft, bool trimRight, bool noBlankLines,
+			RemoveQuotesMode rMode, bool sBlToSp, bool tabToSp, bool noDupSp)
+		{
+			if (_size == 0) { return; }
+
+			// Applies the same indent rules as the previous overload: positive only, spaces for a
+			// null pIndent, and a stack copy for a pIndent above General.MaximumStack.
+			if (indent != 0)
+			{
+				if (indent < 0)
+				{ throw new ArgumentOutOfRangeException("indent", indent, Errors.NEGATIVE); }
+				if (pIndent == (char*)0 || pIndent > General.MaximumStack)
+				{
+					char* pWc = stackalloc char[indent];
+					if (pIndent == (char*)0)
+					{ General.Fill(pWc, indent, ' '); }
+					else
+					{ General.Copy(pIndent, pWc, indent); }
+					pIndent = pWc;
+				}
+			}
+
+			//  Filling text more right.
+			//  Llenando texto más a la derecha.
+			bool rFill;
+			// A negative normLength means fill first and text last, at the width given by its
+			// absolute value.
+			if (normLength < 0) { normLength = -normLength; rFill = true; }
+			else { rFill = false; }
+
+			if (fillBlank && normLength == 0 && indent == 0)
+			{ fillBlank = false; }
+
+			bool trimOut = trimLeft || trimRight || (rMode != RemoveQuotesMode.NoRemove);
+			Heap tex;
+			char* pTex;
+			int iniLen = _size;
+			// As before, Cr counts the ending, indent and width of each line.
+			int Cr = (Unix ? 1 : 2) + indent + normLength;
+			int len1, len2;
+			fixed (char* pArr = _items)
+			{
+				// The text is copied aside as in the other overloads, because the lines point into
+				// the copy while the buffer is rebuilt.
+				if (&iniLen > General.MinimumStack && iniLen < 8192)
+				{ char* pText = stackalloc char[iniLen]; pTex = pText; tex = null; }
+				else
+				{ tex = new Heap(iniLen * 2, false); pTex = (char*)tex.Pointer; }
+				General.Copy(pArr, pTex, iniLen);
+			}
+			// Clean the array
+			// Limpia el array
+			_size = 0;
+
+			PChars w = new PChars(iniLen < 16 ? 4 : (iniLen >> 4) + 4);
+			PChar a = new PChar(pTex, iniLen);
+			iniLen = 0;
+			PChar line;
+			while (true)
+			{
+				// Lines are split and ended as in the previous overload.
+				line = a.FowardCrLf(noBlankLines);
+
+				if (line.Length == 0)
+				{
+					if (noBlankLines)
+					{ break; }
+					if (a.Pointer == (char*)0) { break; }
+				}
+				if (trimOut)
+				{
+					line = new PChar(line.Pointer, line.Length, rMode, trimLeft, trimRight);
+					if (noBlankLines)
+					{ if (line.Length == 0) { continue; } }
+				}
+
+				// len2 is the write index of the compacted line; it stays 0 for an empty line, so
+				// the size sum below adds nothing for that line's text.
+				len2 = 0;
+				if (line.Length != 0)
+				{
+					// Convert and squeeze, if is necessary
+					// Ajustar y contraer, si es necesario
+					len1 = 0;
+					// F is true while the last char written was a blank, which lets noDupSp drop
+					// the blanks that follow. It starts false, so one leading blank is kept, and
+					// only a non-blank char resets it.
+					bool F = false;
+					do
+					{
+						// Reads at len1 and writes at len2 in the same line; len2 never passes
+						// len1, so the compaction runs in place.
+						switch (line.Pointer[len1])
+						{
+						// NUL, vertical tab and form feed are dropped outright instead of becoming
+						// spaces, and they leave F as it was.
+						case (char)0x00:     /*virtual NUL*/
+						case (char)0x0B:     /*v tab*/
+						case (char)0x0C:     /*form feed*/
+							// Skipped
+							break;
+						// A space is written unless noDupSp is set and a blank was just written.
+						// Example: with noDupSp, "a  b" becomes "a b".
+						case (char)0x20:     // Space
+							if (noDupSp) { if (F) { break; } }
+							line.Pointer[len2++] = ' '; F = true; break;
+						// With tabToSp a tab is handled as a space; otherwise it is kept as a tab
+						// but still counts as a blank for noDupSp, so "a \tb" squeezes to "a b".
+						case (char)0x09:     // tab (0x9)
+							if (tabToSp) { goto case (char)0x20; }
+							if (noDupSp) { if (F) { break; } }
+							line.Pointer[len2++] = '\t'; F = true; break;
+							// Some separators are considered as spaces.
+							// Algunos separadores son considerados como espacios.
+						case (char)0x0085:   // Next line
+						case (char)0x00A0:   // No-break space
+						case (char)0x1680:   // Ogham space mark
+						case (char)0x2000:   // En space
+						case (char)0x2001:   // Em quad
+						case (char)0x2002:   // En space
+						case (char)0x2003:   // Em space
+						case (char)0x2004:   // Three-per-em space
+						case (char)0x2005:   // Four-per-em space
+						case (char)0x2006:   // Six-per-em space
+						case (char)0x2007:   // Figure space
+						case (char)0x2008:   // Punctuation space
+						case (char)0x2009:   // Thin space
+						case (char)0x200A:   // Hair space
+						case (char)0x200B:   // Zero width space
+						case (char)0x2028:   // Line separator
+						case (char)0x2029:   // Paragraph separator
+						case (char)0x202F:   // Narrow no-break space
+						case (char)0x3000:   // Ideographic space
+						case (char)0xFEFF:   // Zero width no-break space
+							// Unicode separators become spaces with sBlToSp; otherwise they are
+							// kept as they are but still take part in the squeeze.
+							if (sBlToSp) { goto case (char)0x20; }
+							if (noDupSp) { if (F) { break; } }
+							line.Pointer[len2++] = line.Pointer[len1]; F = true; break;
+						// Any other char is copied down and ends a run of blanks.
+						default:
+							if (F) { F = false; }
+							line.Pointer[len2++] = line.Pointer[len1];
+							break;
+						}
+					} while (++len1 != line.Length);
+
+					// len2 is 0 only when every char was NUL, vertical tab or form feed. Such a
+					// line is skipped under noBlankLines and otherwise kept as a blank line.
+					if (len2 == 0)
+					{
+						if (noBlankLines)
+						{ continue; }
+					}
+					// The compacted length is then cut to a nonzero normLength, so the width
+					// applies after squeezing.
+					if (len2 > normLength && normLength != 0)
+					{ len2 = normLength; }
+					line.Length = len2;
+				}
+				w.Append(line);
+
+				// Adds Cr for every line, plus len2 when no width is set.
+				iniLen += Cr;
+				if (normLength == 0)
+				{ iniLen += len2; }
+			}
+
+			if (iniLen != 0)
+			{
+				Capacity = iniLen;
+				iniLen = w.Length;
+				len1 = 0;
+				fixed (PChar* a3 = w.Array)
+				{
+					do
+					{
+						line = a3[len1];
+						if (line.Length == 0)
+						{
+							// A blank line with fillBlank gets the indent and normLength fill
+							// chars before its ending.
+							if (fillBlank)
+							{
+								if (indent != 0)
+								{ Append(pIndent, indent); }
+								if (normLength != 0)
+								{ Append(normFill, normLength); }
+							}
+							AppendLine();
+						}
+						else
+						{
+							// Non-blank lines are indented, then padded to normLength on the rFill
+							// side, or written as they are when they already match the width or no
+							// width is set.
+							if (indent != 0) { Append(pIndent, indent); }
+							if (normLength != 0 && line.Length != normLength)
+							{
+								if (rFill)
+								{
+									Append(normFill, normLength - line.Length);
+									Append(line.Pointer, line.Length);
+								}
+								else
+								{
+									Append(line.Pointer, line.Length);
+									Append(normFill, normLength - line.Length);
+								}
+								AppendLine();
+							}
+							else
+							{ AppendLine(line.Pointer, line.Length); }
+						}
+					} while (++len1 != iniLen);
+				}
+			}
+			// Releases the heap copy when one was used.
+			if (tex != null) { tex.Dispose(); }
+		}
+
+        #region Replace -  SearchAndReplace
+        /// <summary>
+        /// An empty replacement is treated as removal, which delegates to RemoveAll.
+        /// </summary>
+        public unsafe int ReplaceAll(char[] f, char[] r, Ordinal comp)
+        {
+            int lr = r.Length;
+            if (lr == 0)
+                return RemoveAll(f, comp);
+            int lf = f.Length;
+            // An empty search, or one longer than the content, can never match, so 0 is returned
+            // without pinning anything.
+            if (lf == 0 || _size < lf)
+                return 0;
+            fixed (char* pf = f, pr = r)
+                return ReplaceAll(pf, lf, pr, lr, comp);
+        }
+        public int ReplaceAll(char[] f, char[] r, int startIndex, Ordinal comp) =>
+            ReplaceAll(f, r, startIndex, _size - startIndex, comp);
+        public unsafe int ReplaceAll(char[] f, char[] r, int startIndex, int count, Ordinal comp)
+        {
+            int lr = r.Length;
+            if (lr == 0)
+                return RemoveAll(f, startIndex, count, comp);
+            int lf = f.Length;
+            // Here only the range length matters, since a match must fit inside count chars.
+            if (lf == 0 || count < lf)
+                return 0;
+            fixed (char* pf = f, pr = r)
+                return ReplaceAll(pf, lf, pr, lr, startIndex, count, comp);
+        }
+        public unsafe int ReplaceAll(char* pf, int lf, char* pr, int lr, Ordinal comp)
+        {
+            if (_size == 0 || lf < 1 || _size < lf)
+                return 0;
+            fixed (char* items = _items)
+            {
+                // A replacement that is no longer than the match never needs more room, so it is
+                // done in place without collecting locations first.
+                if (lf >= lr)
+                {
+                    if (lf == lr)
+                        return TxtComp.ReplaceEqual(false, items, items, _size, pf, pr, lf, comp);
+                    else
+                        return TxtComp.ReplaceMinor(false, items, items, _size, out _size, pf, lf, pr, lr, false, comp);
+                }
+                // All match positions are collected before anything is written. Growing
+                // replacements shift later text, so the positions must be known up front.
+                var locations = TxtComp.Locations(null, 0, items, _size, pf, lf, false, comp);
+                // A null result and an empty result both mean no match, so the buffer is left
+                // untouched.
+                if (locations == null)
+                    return 0;
+                int mLen = locations.Length;
+                if (mLen == 0)
+                    return 0;
+                // Each match changes the length by lr - lf. For example, 10 chars with 3 matches
+                // of lf = 2 and lr = 5 give 10 + 3 * 3 = 19.
+                int newSize = (lr - lf) * mLen + _size;
+                if (_cap < newSize)
+                {
+                    // The new array is sized by the growth alone. ReplaceLocations then reads from
+                    // the old items and writes straight into the new buffer, so the old contents
+                    // are copied and expanded in one pass.
+                    var newItems = newArraySum(newSize - _size);
+                    fixed (char* newItemsPtr = newItems)
+                        fixed (int* lPtr = locations.Array)
+                            Comp.ReplaceLocations(lPtr, mLen, items, _size, newItemsPtr, lf, pr, lr, false, false);
+                    _items = newItems;
+                }
+                else
+                    fixed (int* lPtr = locations.Array)
+                        Comp.ReplaceLocations(lPtr, mLen, items, _size, items, lf, pr, lr, false, false);
+                // _size is set only after the rewrite, because ReplaceLocations is given the old
+                // length.
+                _size = newSize;
+                return mLen;
+            }
+        }
+        public unsafe int ReplaceAll(char* pf, int lf, char* pr, int lr, int startIndex, Ordinal comp)
+        {
+            return ReplaceAll(pf, lf, pr, lr, startIndex, _size - startIndex, comp);
+        }
+        public unsafe int ReplaceAll(char* pf, int lf, char* pr, int lr, int startIndex, int count, Ordinal comp)
+        {
+            // The range is validated before the empty and too-short shortcuts, so a bad startIndex
+            // or count throws even when nothing would be replaced.
+            if (startIndex + count > _size || startIndex < 0 || count < 0)
+                throw new ArgumentOutOfRangeException("startIndex,count", Errors.NEGATIVE_OR_SUPERIOR_ARRAY);
+            if (count == 0 || lf < 1 || count < lf)
+                return 0;
+            fixed (char* items = _items)
+            {
+                // Match positions and rewrites are relative to this pointer, not to the start of
+                // the buffer.
+                var ptrI = items + startIndex;
+                if (lf >= lr)
+                {
+                    if (lf == lr)
+                        return TxtComp.ReplaceEqual(false, ptrI, ptrI, count, pf, pr, lf, comp);
+                    int m;
+                    // ReplaceMinor compacts only the count chars of the range. newCount is the
+                    // range length after shrinking.
+                    if ((m = TxtComp.ReplaceMinor(false, ptrI, ptrI, count, out int newCount, pf, lf, pr, lr, false, comp)) != 0)
+                    {
+                        // The text after the range is moved left to close the gap left by
+                        // shrinking. For example, with startIndex 2, count 6 and newCount 4, the
+                        // tail starting at 8 is moved to 6.
+                        General.Copy(ptrI + count, ptrI + newCount, _size - (startIndex + count));
+                        // The total length shrinks by exactly what the range lost.
+                        _size -= count - newCount;
+                    }
+                    return m;
+                }
+                var locations = TxtComp.Locations(null, 0, ptrI, count, pf, lf, false, comp);
+                if (locations == null)
+                    return 0;
+                int mLen;
+                if ((mLen = locations.Length) == 0)
+                    return 0;
+                // The growth is computed from matches found inside the range only, but it is added
+                // to the whole length.
+                int newSize = (lr - lf) * mLen + _size;
+                if (_cap < newSize)
+                {
+                    var newItems = newArraySum(newSize - _size);
+                    fixed (char* newItemsPtr = newItems)
+                    {
+                        // The new buffer is filled from startIndex on by ReplaceLocations, so the
+                        // untouched prefix has to be copied over by hand first.
+                        General.Copy(items, newItemsPtr, startIndex);
+                        fixed (int* lPtr = locations.Array)
+                            Comp.ReplaceLocations(lPtr, mLen, ptrI, _size - startIndex, newItemsPtr + startIndex, lf, pr, lr, false, false);
+                    }
+                    _items = newItems;
+                }
+                else
+                    fixed (int* lPtr = locations.Array)
+                        Comp.ReplaceLocations(lPtr, mLen, ptrI, _size - startIndex, ptrI, lf, pr, lr, false, false);
+                _size = newSize;
+                return mLen;
+            }
+        }
+
+        /// <summary>
+        /// Each char of the buffer that is found in items is overwritten by rep. The length never
+        /// changes. The return value is whatever ReplaceAny reports.
+        /// </summary>
+        public unsafe int ReplaceAllAny(char rep, Ordinal comp, char[] items)
+        {
+            int lf = items.Length;
+            if (lf == 0 || _size == 0)
+                return 0;
+            fixed (char* ptrI = _items, ptrF = items)
+                return TxtComp.ReplaceAny(false, ptrI, ptrI, _size, ptrF, lf, rep, comp);
+        }
+        public unsafe int ReplaceAllAny(int startIndex, char rep, Ordinal comp, char[] items)
+        {
+            if (startIndex > _size || startIndex < 0)
+                throw new ArgumentOutOfRangeException("startIndex", startIndex, Errors.NEGATIVE_OR_SUPERIOR_ARRAY);
+            int lf = items.Length;
+            // startIndex may equal _size, which leaves an empty tail, and then nothing is
+            // replaced.
+            if (lf == 0 || startIndex == _size)
+                return 0;
+            fixed (char* ptrI = _items, ptrF = items)
+            {
+                var ptrIS = ptrI + startIndex;
+                return TxtComp.ReplaceAny(false, ptrIS, ptrIS, _size - startIndex, ptrF, lf, rep, comp);
+            }
+        }
+        public unsafe int ReplaceAllAny(int startIndex, int count, char rep, Ordinal comp, char[] items)
+        {
+            if (startIndex + count > _size || startIndex < 0 || count < 0)
+                throw new ArgumentOutOfRangeException("startIndex,count", Errors.NEGATIVE_OR_SUPERIOR_ARRAY);
+            int lf = items.Length;
+            if (lf == 0 || count == 0)
+                return 0;
+            fixed (char* ptrI = _items, ptrF = items)
+            {
+                var ptrIS = ptrI + startIndex;
+                return TxtComp.ReplaceAny(false, ptrIS, ptrIS, count, ptrF, lf, rep, comp);
+            }
+        }
+        public unsafe int ReplaceAllAny(char rep, char* pf, int lf, Ordinal comp)
+        {
+            if (lf < 1 || _size == 0)
+                return 0;
+            fixed (char* ptrI = _items)
+                return TxtComp.ReplaceAny(false, ptrI, ptrI, _size, pf, lf, rep, comp);
+        }
+        public unsafe int ReplaceAllAny(int startIndex, char rep, char* pf, int lf, Ordinal comp)
+        {
+            if (startIndex > _size || startIndex < 0)
+                throw new ArgumentOutOfRangeException("startIndex", startIndex, Errors.NEGATIVE_OR_SUPERIOR_ARRAY);
+            if (lf < 1 || startIndex == _size)
+                return 0;
+            fixed (char* ptrI = _items)
+            {
+                var ptrIS = ptrI + startIndex;
+                return TxtComp.ReplaceAny(false, ptrIS, ptrIS, _size - startIndex, pf, lf, rep, comp);
+            }
+        }
+        public unsafe int ReplaceAllAny(int startIndex, int count, char rep, char* pf, int lf, Ordinal comp)
+        {
+            if (startIndex + count > _size || startIndex < 0 || count < 0)
+                throw new ArgumentOutOfRangeException("startIndex,count", Errors.NEGATIVE_OR_SUPERIOR_ARRAY);
+            if (lf < 1 || count == 0)
+                return 0;
+            fixed (char* ptrI = _items)
+            {
+                var ptrIS = ptrI + startIndex;
+                return TxtComp.ReplaceAny(false, ptrIS, ptrIS, count, pf, lf, rep, comp);
+            }
+        }
+        #endregion
+        #region Construction
+        public Chars(string str) : this(str, 0, str == null ? 0 : str.Length, 4) { }
+        public Chars(string str, int count) : this(str, 0, count, 4) { }
+        public Chars(string str, int strIndex, int count) : this(str, strIndex, count, 4) { }
+        /// <summary>
+        /// extraCap is spare capacity added on top of count, and the total is passed through
+        /// Calc.AddIfOdd.
+        /// </summary>
+        public unsafe Chars(string str, int strIndex, int count, int extraCap)
+        {
+            // A count of zero is accepted only with strIndex 0, which also allows a null str. Any
+            // negative count, or a zero count with another index, throws.
+            if (count < 1)
+                if (count == 0 && strIndex == 0)
+                {
+                    // With no chars and no extra capacity, no array is allocated at all.
+                    if (extraCap > 0)
+                    {
+                        _cap = Calc.AddIfOdd(extraCap);
+                        _items = new char[_cap];
+                    }
+                    return;
+                }
+                else
+                    throw new ArgumentOutOfRangeException("strIndex,count,extraCap", Errors.NEGATIVE_OR_SUPERIOR_ARRAY);
+            // str is dereferenced here, so a null str with a positive count fails at this point.
+            if (strIndex < 0 || strIndex + count > str.Length)
+                throw new ArgumentOutOfRangeException("strIndex,count,extraCap", Errors.NEGATIVE_OR_SUPERIOR_ARRAY);
+            _items = new char[_cap = Calc.AddIfOdd(extraCap + count)];
+            fixed (char* pf = str, pr = _items)
+                General.Copy(pf + strIndex, pr, count);
+            // Only count chars are live. The rest of the capacity is spare room.
+            _size = count;
+        }
+        #endregion
+        #region SimpleMethods
+        public unsafe string StringCopy
+        {
+            get => ToString();
+            set
+            {
+                // null and "" both set the length to 0 and keep the existing buffer.
+                _size = value == null ? 0 : value.Length;
+                if (_size == 0)
+                    return;
+                // The buffer is replaced only when it is too small. Old contents need not survive
+                // because they are overwritten right after.
+                if (_cap < _size)
+                    _items = newArrayMin(_size);
+                fixed (char* pf = value, pr = _items)
+                    General.Copy(pf, pr, _size);
+            }
+        }
+        #endregion
+
+        #region Append
+        public unsafe void Append(string str)
+        {
+            int l;
+            // null is treated like an empty string and appends nothing.
+            if ((l = str == null ? 0 : str.Length) != 0)
+                fixed (char* ptr = str)
+                    Append(ptr, l);
+        }
+        public unsafe void Append(string str, int count)
+        {
+            // Only the upper bound is checked here. count == 0 appends nothing.
+            if (str.Length < count)
+                throw new ArgumentOutOfRangeException("count", count, Errors.SUPERIOR_ARRAY);
+            if (count != 0)
+                fixed (char* ptr = str)
+                    Append(ptr, count);
+        }
+        public unsafe void Append(string str, int strIndex, int count)
+        {
+            // The sum strIndex + count is checked against the string length together with a
+            // non-negative strIndex.
+            if (strIndex < 0 || str.Length < strIndex + count)
+                throw new ArgumentOutOfRangeException("strIndex,count", Errors.NEGATIVE_OR_SUPERIOR_ARRAY);
+            if (count != 0)
+                fixed (char* ptr = str)
+                    Append(ptr + strIndex, count);
+        }
+        #endregion
+
+        #region Insert
+        public unsafe void Insert(int startIndex, string str)
+        {
+            int l;
+            if ((l = (str == null ? 0 : str.Length)) != 0)
+                fixed (char* ptr = str)
+                    Insert(startIndex, ptr, l);
+        }
+        public unsafe void Insert(int startIndex, string str, int count)
+        {
+            if (str.Length < count)
+                throw new ArgumentOutOfRangeException("count", count, Errors.SUPERIOR_ARRAY);
+            if (count != 0)
+                fixed (char* ptr = str)
+                    Insert(startIndex, ptr, count);
+        }
+        public unsafe void Insert(int startIndex, string str, int strIndex, int count)
+        {
+            if (strIndex < 0 || str.Length < strIndex + count)
+                throw new ArgumentOutOfRangeException("strIndex,count", Errors.NEGATIVE_OR_SUPERIOR_ARRAY);
+            if (count != 0)
+                fixed (char* ptr = str)
+                    Insert(startIndex, ptr + strIndex, count);
+        }
+        #endregion
+
+        #region Replace
+        public unsafe void ReplaceRange(int startIndex, string r)
+        {
+            int lr = r.Length;
+            // An empty replacement removes everything from startIndex to the end instead.
+            if (lr == 0)
+                RemoveRange(startIndex);
+            else
+                fixed (char* pr = r)
+                    ReplaceRange(startIndex, pr, lr);
+        }
+        public unsafe void ReplaceRange(int startIndex, int count, string r)
+        {
+            int lr = r.Length;
+            // An empty replacement just removes the range.
+            if (lr == 0)
+                RemoveRange(startIndex, count);
+            else
+                fixed (char* pr = r)
+                    ReplaceRange(startIndex, count, pr, lr);
+        }
+        #endregion
+
+        public unsafe void Set(int startIndex, string str)
+        {
+            int l;
+            // An empty str writes nothing, so startIndex is not validated in that case.
+            if ((l = str.Length) != 0)
+                fixed (char* ptr = str)
+                    Set(startIndex, ptr, l);
+        }
+        public unsafe void Set(int startIndex, string str, int count)
+        {
+            if (str.Length < count)
+                throw new ArgumentOutOfRangeException("count", count, Errors.SUPERIOR_ARRAY);
+            if (count != 0)
+                fixed (char* ptr = str)
+                    Set(startIndex, ptr, count);
+        }
+        public unsafe void Set(int startIndex, string str, int strIndex, int count)
+        {
+            if (strIndex < 0 || str.Length < strIndex + count)
+                throw new ArgumentOutOfRangeException("strIndex,count", Errors.NEGATIVE_OR_SUPERIOR_ARRAY);
+            if (count != 0)
+                fixed (char* ptr = str)
+                    Set(startIndex, ptr + strIndex, count);
+        }
     }
 }

@@ -723,6 +723,66 @@ namespace LorviTro.Mem
 			}
 		}
 
+		/// <summary>
+		/// Fill a Specified Amount of Chars with a Value. Four copies of fill are packed into a long
+		/// and stored through the long overload; the last 0 to 3 chars are written one by one.
+		/// A negative or zero l writes nothing.
+		/// </summary>
+		/// <param name="p">Pointer to Chars</param>
+		/// <param name="l">Number of Chars</param>
+		/// <param name="fill">Value to Fill</param>
+		public unsafe static void Fill(char* p, int l, char fill)
+		{
+			if (l < 1) return;
+			if (l > 3)
+			{
+				long bf;
+				char* pb = (char*)&bf;
+				*pb = fill;
+				*(pb + 1) = fill;
+				*(int*)(pb + 2) = *(int*)pb;
+				int longs = l >> 2;
+				Fill((long*)p, longs, bf);
+				p += longs << 2;
+				l &= 3;
+			}
+			switch (l)
+			{
+				case 1: *p = fill; return;
+				case 2:
+					*p = fill;
+					*(p + 1) = fill;
+					return;
+				case 3:
+					*p = fill;
+					*(p + 1) = fill;
+					*(p + 2) = fill;
+					return;
+				default: return;
+			}
+		}
+
+		/// <summary>
+		/// Fill a Specified Amount of Ints with a Value. Pairs are stored as one long through the
+		/// long overload and an odd last int is written alone. A negative or zero l writes nothing.
+		/// </summary>
+		/// <param name="p">Pointer to Ints</param>
+		/// <param name="l">Number of Ints</param>
+		/// <param name="fill">Value to Fill</param>
+		public unsafe static void Fill(int* p, int l, int fill)
+		{
+			if (l < 1) return;
+			if (l > 1)
+			{
+				long bf;
+				*(int*)&bf = fill;
+				*((int*)&bf + 1) = fill;
+				Fill((long*)p, l >> 1, bf);
+			}
+			if ((l & 1) != 0)
+				*(p + l - 1) = fill;
+		}
+
 		public unsafe static void Fill (sbyte* p, int l, sbyte fill)
 		{ Fill ((byte*)p, l, (byte)fill); }
 

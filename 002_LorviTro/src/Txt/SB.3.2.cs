@@ -1158,32 +1158,6 @@ namespace LorviTro.Txt
 
             }
         }
-        [MethodImpl(MethodImplOptions.AggressiveInlining)]
-        public unsafe void Trim(
-            char* pTrim, int lTrim,
-        bool left, bool right)
-        {
-
-
-            if (_size == 0) return;
-            fixed (char* pr = _items)
-            {
-                // pTrim/lTrim supply the set of chars to cut instead of the built-in classes.
-                var p = new PChar(pr, _size, pTrim, lTrim, left, right);
-
-
-                if (p.Length != _size)
-                {//copy back whole array
-
-                    if (p.Length != 0 && p.Pointer != pr)
-                        Mem.Copy(p.Pointer, pr, p.Length);
-                    _size = p.Length;
-                }
-
-
-
-            }
-        }
 
 
 

@@ -400,34 +400,6 @@ namespace LorviTro.Txt {
 				throw new ArgumentOutOfRangeException( "index", index, Lit.Errors.SUPERIOR_ARRAY );
 			}
 		}
-		
-		/// <summary>
-		/// Turns a pointer into the buffer into a character offset from its start, e.g. a pointer 3
-		/// characters past the start gives 3. The pointer must lie inside the content, or with
-		/// allCapacity inside the unused room as well.
-		/// </summary>
-		public unsafe int PointerIndex(void* pointer, bool allCapacity) {
-
-			if (_cap == 0) {
-				throw new InvalidOperationException(Lit.Errors.ARRAY_EMPTY);
-			}
-			
-			fixed (char* p = strings) {
-				long index = ( (char*) pointer - p);
-
-				if (index < 0) {
-					throw new InvalidOperationException(Lit.Errors.ARRAY_POINTER_ERROR);
-				}
-				
-				if (index >= _size) {
-					if (index >= _cap || ! allCapacity) {
-						throw new InvalidOperationException(Lit.Errors.ARRAY_POINTER_ERROR);
-					}
-				}
-				
-				return (int) index;
-			}
-		}
 
 		public void Append(char item) {
 			EnsureAppend();

@@ -409,42 +409,11 @@ namespace LorviTro.Uti {
                     p[i++] = ' ';
                     return; } }
 
-        /// <returns>Number of miliseconds since the system was started, in unsigned not convertible to Int32.//U.//.</returns>
-        public static uint TickCount {
-            // The cast keeps the bits of Environment.TickCount, so after about 24.9 days of uptime
-            // the value goes on rising instead of turning negative, and wraps to 0 after about
-            // 49.7 days.
-            get { return (uint)Environment.TickCount; } }
-
-        /// <returns>Number of miliseconds since the system was started, in Int32 without the sign bit.//U.//.</returns>
-        public static int TickCountInt {
-            // Clearing the sign bit keeps the value non-negative, but it drops back to 0 every
-            // 2^31 ms, about 24.9 days.
-            get { return Environment.TickCount & int.MaxValue; } }
-
         /// <summary>
         /// Setting this to false makes every pending Sleep stop within about one poll step and
         /// return false.
         /// </summary>
         public static bool EnableSleep = true;
-
-        /// <summary>
-        /// Waits until a UTC tick deadline in 20 ms steps so EnableSleep is checked often; returns
-        /// the value of EnableSleep at the end, so true means the wait finished.
-        /// </summary>
-        public static bool Sleep(long tickEndUtc) {
-            while (EnableSleep) {
-                // Yields the rest of the time slice before each check.
-                Thread.Sleep(0);
-                long tsi = tickEndUtc - DateTime.UtcNow.Ticks;
-                // Less than 20 ms left: sleep the remainder once and stop; under 1 ms left, return
-                // at once.
-                if (tsi < (SecondTicks * 20) / 1000) {
-                    if (tsi < MilisecondTicks) { return EnableSleep; }
-                    Thread.Sleep((int)(tsi / MilisecondTicks));
-                    return EnableSleep; }
-                Thread.Sleep(20); }
-            return false; }
 
         /// <summary>
         /// Same wait with a polling step of testMS milliseconds; a larger step checks EnableSleep
