@@ -87,7 +87,7 @@ namespace LorviTro.Col
 					// CopyClone
 					_cap = Calc.MultMajor( iLength + sumCap, 8, false );
 					_size = iLength;
-					_items = arr.Clone<string>( 0, iLength, 0, _cap );
+					_items = ArrGeneral.Clone<string>( arr, 0, iLength, 0, _cap );
 					return;
 				}
 			}
@@ -255,7 +255,7 @@ namespace LorviTro.Col
 					return ArrGeneral.ArrayEmptyString;
 				if( _size == _cap )
 					return _items;
-				return _items.Clone<string>( 0, _size, 0, _size );
+				return ArrGeneral.Clone<string>( _items, 0, _size, 0, _size );
 			}
 		}
 		public string[] ArrayCopy
@@ -263,8 +263,8 @@ namespace LorviTro.Col
 			get
 			{ 
 				if( _size != 0 )
-					return _items.Clone<string>
-						( 0, _size, 0, _size );
+					return ArrGeneral.Clone<string>
+						( _items, 0, _size, 0, _size );
 				return ArrGeneral.ArrayEmptyString;
 			}
 			// Reuses the current storage when it is large enough. Slots past the new Length keep
@@ -392,7 +392,7 @@ namespace LorviTro.Col
 			if( this._size != this._cap )
 			{
 				if( this._size != 0 )
-					this._items = this._items.Clone<string>( 0, this._size, 0, this._size );
+					this._items = ArrGeneral.Clone<string>( this._items, 0, this._size, 0, this._size );
 				else
 					this._items = null;
 				this._cap = this._size;
@@ -441,13 +441,13 @@ namespace LorviTro.Col
 		{
 			if( _size < count || count < 0 )
 				throw new ArgumentOutOfRangeException( "count", count, Errors.NEGATIVE_OR_SUPERIOR_ARRAY );
-			return _items.Clone<string>( 0, count, 0, count );
+			return ArrGeneral.Clone<string>( _items, 0, count, 0, count );
 		}
 		public string[] GetCopy( int startIndex, int count )
 		{
 			if( _size - startIndex < count || count < 0 || startIndex < 0 )
 				throw new ArgumentOutOfRangeException( "startIndex,count", Errors.NEGATIVE_OR_SUPERIOR_ARRAY );
-			return _items.Clone<string>( startIndex, count, 0, count );
+			return ArrGeneral.Clone<string>( _items, startIndex, count, 0, count );
 		}
 		/// <summary>
 		/// A count of 0 is a no-op and a count of 1 goes through RemoveAt. Removing a tail only

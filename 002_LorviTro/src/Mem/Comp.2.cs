@@ -1465,5 +1465,20 @@ namespace LorviTro.Mem
 			// ushort and char are both 16 bits, so the char scan removes the same bit patterns.
 			return Comp.RemoveAny(alwaysCopy, (char*)po, (char*)pd, l, out lFinal, (char*)pf, lf, clean, noCopStack);
 		}
+		/// <summary>
+		/// Removes every sequence of chars that matches <b>pf</b> <i>(<b>lf</b> length)</i>, as the ten-argument form does,
+		/// without zeroing the freed space and with the stack copy of <b>pf</b> allowed.
+		/// </summary>
+		public static Int32 Remove(Boolean alwaysCopy, char* po, char* pc, char* pd, Int32 l, out Int32 lFinal, char* pf, Int32 lf)
+		{
+			return Comp.Remove(alwaysCopy, po, pc, pd, l, out lFinal, pf, lf, false, false);
+		}
+		/// <summary>
+		/// Occurrences of <b>pf</b> in <b>p</b> plus <b>sum</b>, as the seven-argument form, with the stack copy of <b>pf</b> allowed.
+		/// </summary>
+		public static Ints Locations(Ints ret, int sum, char* p, int l, char* pf, int lf)
+		{
+			return Locations(ret, sum, p, l, pf, lf, false);
+		}
 	}
 }

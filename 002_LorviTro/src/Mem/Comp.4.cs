@@ -1123,5 +1123,13 @@ namespace LorviTro.Mem
 			return ReplaceMinor(alwaysCopy, (byte*)po, (byte*)pc, (byte*)pd, l, out lFinal,
 					(byte*)pf, lf, (byte*)pr, lr, clean, noCopStack);
 		}
+
+		/// <summary>
+		/// In-place ReplaceEqual on chars with the stack copy of pf allowed.
+		/// </summary>
+		public static unsafe int ReplaceEqual(char* p, char* pc, int l, char* pf, char* pr, int lfr)
+		{
+			return ReplaceEqual(p, pc, l, pf, pr, lfr, false);
+		}
 	}
 }

@@ -812,5 +812,30 @@ namespace LorviTro.Mem
             }
             return -1;
         }
+
+        /// <summary>
+        /// ReplaceMinor on chars without zeroing the freed end and with the stack copy of pf
+        /// allowed.
+        /// </summary>
+        public static unsafe int ReplaceMinor(
+            bool alwaysCopy,
+            char* po, char* pc, char* pd, int l, out int lFinal,
+            char* pf, int lf,
+            char* pr, int lr
+        ) {
+            return ReplaceMinor(alwaysCopy, po, pc, pd, l, out lFinal, pf, lf, pr, lr, false, false);
+        }
+
+        /// <summary>
+        /// ReplaceLocations on chars without zeroing and with the stack copy of pr allowed.
+        /// </summary>
+        public static unsafe int ReplaceLocations(
+            int* pCont, int tot,
+            char* po, int l,
+            char* pd, int lf,
+            char* pr, int lr)
+        {
+            return ReplaceLocations(pCont, tot, po, l, pd, lf, pr, lr, false, false);
+        }
     }
 }

@@ -1275,6 +1275,22 @@ namespace LorviTro.Mem
 			}
 			return -1;
 		}
+		/// <summary>
+		/// Index of the first occurrence of the lf chars at pf in the l chars at p, or -1. Same as the
+		/// five-argument form with the stack copy of pf allowed.
+		/// </summary>
+		public unsafe static int IndexOf(char* p, int l, char* pf, int lf)
+		{
+			return IndexOf(p, l, pf, lf, false);
+		}
+		/// <summary>
+		/// Index of the last occurrence of the lf chars at pf in the l chars at p, or -1. Same as the
+		/// five-argument form with the stack copy of pf allowed.
+		/// </summary>
+		public unsafe static int LastIndexOf(char* p, int l, char* pf, int lf)
+		{
+			return LastIndexOf(p, l, pf, lf, false);
+		}
 		#endregion
 	}
 }

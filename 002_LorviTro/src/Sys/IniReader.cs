@@ -11,6 +11,7 @@ using System.Runtime.InteropServices;
 using System.ComponentModel;
 using System.Security;
 using System.IO;
+using LorviTro.Arr;
 using LorviTro.Col;
 using LorviTro.Txt;
 using LorviTro.Lit;
@@ -295,6 +296,70 @@ namespace LorviTro.Sys
 				fixed (byte* ptrAppName = AppName.Array, ptrIniName = Filename.Array)
 					if (WritePrivateProfileString(ptrAppName, null, null, ptrIniName) == 0) throwError("WritePrivateProfileString", 2);
 			}
+		}
+
+		/// <summary>
+		/// Names of every section of the file, in file order; an absent file gives none.
+		/// </summary>
+		public string[] GetSectionNames()
+		{
+			if (!IniExist) return ArrGeneral.ArrayEmptyString;
+			return getNames(false);
+		}
+
+		/// <summary>
+		/// Names of every key of the section, in file order; an absent file gives none.
+		/// </summary>
+		public string[] GetKeyNames(string section)
+		{
+			if (!IniExist) return ArrGeneral.ArrayEmptyString;
+			AppName.Clear();
+			if (section == null || section.Length == 0) throw new ArgumentNullException("section", Errors.STRING_EMPTY);
+			codePage.BytesWrite(AppName, section, false);
+			AppName.Append((byte)0);
+			AppName.Length--;
+			return getNames(true);
+		}
+
+		/// <summary>
+		/// With a null section the API lists every section name, with a null key every key of
+		/// AppName; each name ends in a zero byte and the list in a second one. A list that fills
+		/// the buffer comes back as nSize - 2, so the buffer doubles and the read repeats, within
+		/// the same limits as GetString.
+		/// </summary>
+		private unsafe string[] getNames(bool keys)
+		{
+			ReturnString.Clear();
+			for (int i = 0; i < 10; i++)
+			{
+				uint ret;
+				uint lenMaxCapacity = (uint)ReturnString.Capacity;
+				fixed (byte* ptrAppName = AppName.Array, ptrIniName = Filename.Array, ptrReturn = ReturnString.Array)
+					ret = GetPrivateProfileString(keys ? ptrAppName : null, null, null, ptrReturn, lenMaxCapacity, ptrIniName);
+				if (ret >= lenMaxCapacity - 2)
+				{
+					if (ReturnString.Capacity > 1 << 20) break;
+					ReturnString.Capacity = (int)lenMaxCapacity << 1;
+					continue;
+				}
+				if (ret == 0)
+				{
+					throwError("GetPrivateProfileString", 0);
+					return ArrGeneral.ArrayEmptyString;
+				}
+				byte[] arr = ReturnString.Array;
+				Strings names = new Strings();
+				for (int start = 0, end = 0; end <= ret; end++)
+				{
+					if (end == ret || arr[end] == 0)
+					{
+						if (end > start) names.Append(codePage.GetString(arr, start, end - start));
+						start = end + 1;
+					}
+				}
+				return names.ArrayCopy;
+			}
+			throw new InvalidOperationException(Errors.IR_BIG_STRING);
 		}
 
 		public bool SectionExist(string section)

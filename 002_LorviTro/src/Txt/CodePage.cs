@@ -233,6 +233,52 @@ namespace LorviTro.Txt {
             this.codeSize = codeSize;
         }
 
+        /// <summary>
+        /// Builds a value from the number alone. The UTF-16 and UTF-32 numbers get their sizes (2
+        /// and 4) by hand; any other number asks GetCPInfo for its maximum bytes per character.
+        /// Answers for real numbers are kept in cacheCodePages as number and size pairs, so the
+        /// system is asked once per page, while the pseudo identifiers 0 to 4, whose pages can
+        /// change, are asked every time. A number outside 0 to 65535, or one the system does not
+        /// know, gets size 0, so IsSupported is false.
+        /// </summary>
+        public unsafe CodePage(int codePage) {
+            this.codePage = 0;
+            this.codeSize = 0;
+            if(codePage < 0 || codePage > ushort.MaxValue) return;
+            this.codePage = (ushort)codePage;
+            switch(codePage) {
+                case CP_UnicodeLE:
+                case CP_UnicodeBE:
+                    this.codeSize = 2;
+                    return;
+                case CP_Unicode32LE:
+                case CP_Unicode32BE:
+                    this.codeSize = 4;
+                    return;
+            }
+            bool cache = codePage > CP_ThreadOem;
+            if(cache) {
+                lock(cacheCodePages) {
+                    for(int i = 0; i < cacheCodePages.Length; i += 2) {
+                        if(cacheCodePages[i] == codePage) {
+                            this.codeSize = cacheCodePages[i + 1];
+                            return;
+                        }
+                    }
+                }
+            }
+            // CPINFO is 20 bytes and starts with MaxCharSize, read here as its low half.
+            ushort* info = stackalloc ushort[10];
+            if(GetCPInfo(codePage, info) != 0)
+                this.codeSize = info[0];
+            if(cache && this.codeSize != 0) {
+                lock(cacheCodePages) {
+                    cacheCodePages.Append((ushort)codePage);
+                    cacheCodePages.Append(this.codeSize);
+                }
+            }
+        }
+
         /// <summary>Determinación de la codificación (marca preambular) y reposición del
         /// flujo.</summary>
         public CodePage(Stream stream, bool noZeroSign, CodePage def) {
@@ -2436,6 +2482,20 @@ namespace LorviTro.Txt {
         #region string y recuperación de scaped..
         public string GetString(Stream stream, bool close) {
             return GetString(stream, close, -1);
+        }
+
+        /// <summary>Lee una cadena de caracteres desde flujos.</summary>
+        public string GetString(Stream stream, bool close, int maxChars) {
+            // Reads up to maxChars chars, -1 meaning up to the end of the stream; CalcStreamRead
+            // bounds the count by what the stream still holds, and StreamRead closes on request.
+            CalcStreamRead(stream, ref maxChars);
+            if(maxChars == 0) {
+                if(close) stream.Close();
+                return Others.Empty;
+            }
+            char[] arr = new char[maxChars];
+            int l = StreamRead(stream, close, arr, 0, maxChars);
+            return new string(arr, 0, l);
         }
             
         #region Pointer argument...

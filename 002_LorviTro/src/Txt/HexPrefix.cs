@@ -5,6 +5,8 @@ namespace LorviTro.Txt
   /// </summary>
   public enum HexPrefix
   {
-    Nothing, PrefixX, Prefix0x, PrefixU
+    Nothing, PrefixX, Prefix0x, PrefixU,
+    /// <summary>Same as Nothing: no prefix.</summary>
+    None = Nothing
   }
 }

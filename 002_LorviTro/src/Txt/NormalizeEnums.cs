@@ -29,7 +29,9 @@ namespace LorviTro.Txt
     /// </summary>
     NormalizeBlanks = 16,
     FilterNoDigits = 32,
-    FilterNoDigitsHex = 64
+    FilterNoDigitsHex = 64,
+    /// <summary>Same as None: the string is taken as it is, without normalizing.</summary>
+    StringNoChanges = None
   }
 
   /// <summary>

@@ -5,6 +5,11 @@ namespace LorviTro.Txt
   /// </summary>
   public enum RemoveQuotesMode
   {
-    NoRemove, RemoveOneNoTrim, RemoveAllNoTrim, RemoveOne = 5, RemoveAll
+    NoRemove, RemoveOneNoTrim, RemoveAllNoTrim, RemoveOne = 5, RemoveAll,
+    /// <summary>
+    /// The bit of the trimming forms: when it is set, no trim is applied again after finding no
+    /// quotes, since those forms trimmed before looking.
+    /// </summary>
+    AfterNone = 4
   }
 }

@@ -5,6 +5,10 @@ namespace LorviTro.Txt
   /// </summary>
   public enum ValidateReplace
   {
-    None, ReplaceNull, ReplaceValidated, ReplaceAlways
+    None, ReplaceNull, ReplaceValidated, ReplaceAlways,
+    /// <summary>Same as None: the source is never replaced.</summary>
+    NoReplace = None,
+    /// <summary>Same as ReplaceNull: only text that normalizes to nothing is replaced (by the empty string).</summary>
+    ReplaceEmpty = ReplaceNull
   }
 }

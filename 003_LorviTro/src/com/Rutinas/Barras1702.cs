@@ -506,5 +506,251 @@ namespace LorviTro.com.Rutinas {
       // Hands the single row, with the target's stride and size, to ImgGeneral.FillArgb32.
       ImgGeneral.FillArgb32(argbMem, pbm, stride, w, h);
     }
+      /// <summary>
+    /// Wide-element patterns of the digits 0 to 9 (bit i set = element i wide).
+    /// </summary>
+    static readonly int[] codes = { code0, code1, code2, code3, code4, code5, code6, code7, code8, code9 };
+
+    // While the code is not valid, the marker at index 39 holds one bit per field already written;
+    // with all five the check digit is computed. Limpiar leaves 22 (type, point of sale and date),
+    // LimpiarCuit 30 (all but the CUIT) and LimpiarCai 23 (all but the CAI).
+    const int bitCuit = 1, bitTc = 2, bitPv = 4, bitCai = 8, bitVenc = 16, bitsTodos = 31;
+
+    /// <summary>
+    /// The 40-digit code, or an empty string while the code is not valid. With copia a new string
+    /// is returned, since the buffer itself changes in place; a destino given gets the code
+    /// appended.
+    /// </summary>
+    public string ObtenerCodigo(SB destino, bool copia) {
+      if (!Valido) {
+        return Others.Empty;
+      }
+      if (destino != null) {
+        destino.Append(codigo);
+      }
+      return copia ? string.Copy(codigo) : codigo;
+    }
+
+    public string CUIT {
+      get { return Tiene(bitCuit) ? codigo.Substring(0, 11) : Others.Empty; }
+    }
+
+    public string CAI {
+      get { return Tiene(bitCai) ? codigo.Substring(17, 14) : Others.Empty; }
+    }
+
+    public int TC {
+      get { return Tiene(bitTc) ? Numero(11, 2) : 0; }
+    }
+
+    public int PV {
+      get { return Tiene(bitPv) ? Numero(13, 4) : 0; }
+    }
+
+    public DateTime Vencimiento {
+      get { return Tiene(bitVenc) ? new DateTime(2000 + Numero(33, 2), Numero(35, 2), Numero(37, 2)) : DateTime.MinValue; }
+    }
+
+    bool Tiene(int bit) {
+      return codigo[39] >= 48 || (codigo[39] & bit) != 0;
+    }
+
+    int Numero(int pos, int len) {
+      int n = 0;
+      for (int i = pos; i < pos + len; i++) {
+        n = n * code9 + (codigo[i] - 48);
+      }
+      return n;
+    }
+
+    /// <summary>
+    /// Takes a whole code of 39 digits (the 40th is computed) or 40 (the 40th is verified). An
+    /// empty text is a FormatError, other digits counts or invalid fields are ItemNotFound, and a
+    /// wrong CUIT or final check digit is ChecksumError; a refused code leaves the stored one.
+    /// </summary>
+    public ValidateResult Setear(string nuevo) {
+      if (nuevo == null || nuevo.Length == 0) {
+        return ValidateResult.FormatError;
+      }
+      int n = nuevo.Length;
+      if ((n != 39 && n != 40) || !Digitos(nuevo, 0, n) || nuevo[31] != '2' || nuevo[32] != '0') {
+        return ValidateResult.ItemNotFound;
+      }
+      fixed (char* pn = nuevo) {
+        int tc = (pn[11] - 48) * code9 + pn[12] - 48;
+        int pv = int.Parse(nuevo.Substring(13, 4));
+        int anio = 2000 + (pn[33] - 48) * code9 + pn[34] - 48;
+        int mes = (pn[35] - 48) * code9 + pn[36] - 48;
+        int dia = (pn[37] - 48) * code9 + pn[38] - 48;
+        if (tc < 1 || pv < 1 || pv > 9998 || anio < 2005 || mes < 1 || mes > 12 || dia < 1 || dia > DateTime.DaysInMonth(anio, mes)) {
+          return ValidateResult.ItemNotFound;
+        }
+        int digito = DigitoVerificador(pn);
+        if (DigitoCuit(pn) != pn[10] - 48 || (n == 40 && pn[39] - 48 != digito)) {
+          return ValidateResult.ChecksumError;
+        }
+        if (Valido && string.CompareOrdinal(codigo, 0, nuevo, 0, 39) == 0) {
+          return ValidateResult.NoChanged;
+        }
+        fixed (char* ptr = codigo) {
+          General.Copy(pn, ptr, 39);
+          ptr[39] = (char)(digito + 48);
+          ArmarBarras(ptr);
+        }
+      }
+      return ValidateResult.Changed;
+    }
+
+    /// <summary>
+    /// An empty text is a FormatError, anything but 11 digits ItemNotFound and a wrong check digit
+    /// ChecksumError; each of them clears the CUIT through LimpiarCuit.
+    /// </summary>
+    public ValidateResult SetearCuit(string cuit) {
+      ValidateResult ret;
+      if (cuit == null || cuit.Length == 0) {
+        ret = ValidateResult.FormatError;
+      }
+      else if (cuit.Length != 11 || !Digitos(cuit, 0, 11)) {
+        ret = ValidateResult.ItemNotFound;
+      }
+      else {
+        fixed (char* pc = cuit) {
+          if (DigitoCuit(pc) != pc[10] - 48) {
+            ret = ValidateResult.ChecksumError;
+          }
+          else {
+            return Escribir(cuit, 0, bitCuit);
+          }
+        }
+      }
+      LimpiarCuit();
+      return ret;
+    }
+
+    /// <summary>
+    /// Like SetearCuit for the 14 digits of the CAI, which have no check digit.
+    /// </summary>
+    public ValidateResult SetearCai(string cai) {
+      ValidateResult ret;
+      if (cai == null || cai.Length == 0) {
+        ret = ValidateResult.FormatError;
+      }
+      else if (cai.Length != 14 || !Digitos(cai, 0, 14)) {
+        ret = ValidateResult.ItemNotFound;
+      }
+      else {
+        return Escribir(cai, 17, bitCai);
+      }
+      LimpiarCai();
+      return ret;
+    }
+
+    /// <summary>
+    /// Types outside 1-99 throw as in Limpiar.
+    /// </summary>
+    public ValidateResult SetearTC(int tc) {
+      if (tc < 1 || tc > 99) {
+        throw new ArgumentOutOfRangeException("tc", tc, RutLiterales.TC_NO_VALIDO);
+      }
+      return Escribir(tc.ToString("00", Texts.CulInfoInvariant), 11, bitTc);
+    }
+
+    /// <summary>
+    /// Points of sale outside 1-9998 throw as in Limpiar.
+    /// </summary>
+    public ValidateResult SetearPV(int pv) {
+      if (pv < 1 || pv > 9998) {
+        throw new ArgumentOutOfRangeException("pv", pv, RutLiterales.PV_NO_VALIDO);
+      }
+      return Escribir(pv.ToString("0000", Texts.CulInfoInvariant), 13, bitPv);
+    }
+
+    /// <summary>
+    /// Years outside 2005-2099 throw as in Limpiar; only the date part is kept.
+    /// </summary>
+    public ValidateResult SetearVencimiento(DateTime venc) {
+      if (venc.Year < 2005 || venc.Year > 2099) {
+        throw new ArgumentOutOfRangeException("venc", venc, RutLiterales.VENCIMIENTO_NO_VALIDO);
+      }
+      return Escribir(venc.ToString("yyMMdd", Texts.CulInfoInvariant), 33, bitVenc);
+    }
+
+    /// <summary>
+    /// Writes the digits of one field at pos, unless the field already holds them, and marks the
+    /// field; a valid code, or one whose fields are now all written, gets its check digit and
+    /// bar pattern computed again.
+    /// </summary>
+    ValidateResult Escribir(string digitos, int pos, int bit) {
+      if (Tiene(bit) && string.CompareOrdinal(codigo, pos, digitos, 0, digitos.Length) == 0) {
+        return ValidateResult.NoChanged;
+      }
+      fixed (char* ptr = codigo, pd = digitos) {
+        General.Copy(pd, ptr + pos, digitos.Length);
+        int marca = ptr[39];
+        if (marca >= 48 || (marca | bit) == bitsTodos) {
+          ptr[39] = (char)(DigitoVerificador(ptr) + 48);
+          ArmarBarras(ptr);
+        }
+        else {
+          ptr[39] = (char)(marca | bit);
+        }
+      }
+      return ValidateResult.Changed;
+    }
+
+    static bool Digitos(string s, int pos, int len) {
+      for (int i = pos; i < pos + len; i++) {
+        if (s[i] < '0' || s[i] > '9') {
+          return false;
+        }
+      }
+      return true;
+    }
+
+    /// <summary>
+    /// The modulo-11 check digit of the CUIT at p (weights 5,4,3,2,7,6,5,4,3,2 over its first ten
+    /// digits), or -1 where the remainder leaves no digit.
+    /// </summary>
+    static int DigitoCuit(char* p) {
+      int suma = 0;
+      for (int i = 0; i < 10; i++) {
+        suma += (p[i] - 48) * (i < 4 ? 5 - i : 11 - i);
+      }
+      int r = 11 - suma % 11;
+      return r == 11 ? 0 : (r == 10 ? -1 : r);
+    }
+
+    /// <summary>
+    /// The modulo-10 check digit of the first 39 digits: odd positions count three times, even
+    /// positions once, and the digit brings the sum to a multiple of 10.
+    /// </summary>
+    static int DigitoVerificador(char* p) {
+      int suma = 0;
+      for (int i = 0; i < 39; i++) {
+        suma += (p[i] - 48) * ((i & 1) == 0 ? 3 : 1);
+      }
+      return (code9 - suma % code9) % code9;
+    }
+
+    /// <summary>
+    /// Fills modules 4 to 283 with the 40 digits as interleaved 2 of 5, 14 modules per pair: the
+    /// first digit of a pair gives the bars, the second the spaces, a wide element two modules.
+    /// </summary>
+    void ArmarBarras(char* p) {
+      int m = 4;
+      for (int i = 0; i < 40; i += 2) {
+        int barras = codes[p[i] - 48], espacios = codes[p[i + 1] - 48];
+        for (int e = 0; e < 5; e++) {
+          int w = ((barras >> e) & 1) + 1;
+          while (w-- > 0) {
+            bcBools[m++] = true;
+          }
+          w = ((espacios >> e) & 1) + 1;
+          while (w-- > 0) {
+            bcBools[m++] = false;
+          }
+        }
+      }
+    }
   }
 }

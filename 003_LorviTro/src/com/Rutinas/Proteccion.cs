@@ -182,6 +182,57 @@ namespace LorviTro.com.Rutinas {
     }
 
     /// <summary>
+    /// Checks the registration of origen's product. With usuario and serial given, it checks that
+    /// pair and stores it (in the registry key of ClaveRegistro, or for this session only when the
+    /// key cannot be written); otherwise it checks the stored pair and hands it back. A valid
+    /// registration leaves 160 (stored) or 161 (this session only) in *dummy; anything else, an
+    /// unsigned assembly included, leaves another value there.
+    /// </summary>
+    public unsafe static void VerificarRegistro(int dummys, int* dummy, object origen, ref string usuario, ref string serial) {
+      *dummy = dummys | 0x100;
+      try {
+        long pk = ProductKey(origen);
+        bool nuevo = usuario != null;
+        Microsoft.Win32.RegistryKey clave = ClaveRegistro(pk, nuevo, false) as Microsoft.Win32.RegistryKey;
+        if (!nuevo) {
+          if (cacheUsuario != null) {
+            usuario = cacheUsuario;
+            serial = cacheSerial;
+          }
+          else if (clave != null) {
+            usuario = Registry.GetValue(clave, VALOR_USUARIO, (string)null);
+            serial = Registry.GetValue(clave, VALOR_SERIAL, (string)null);
+          }
+        }
+        if (usuario == null || serial == null || usuario.Length == 0) {
+          return;
+        }
+        fixed (byte* pXor = MyXorKey) {
+          long esperado = (long)Crypto.Mix64(usuario) ^ pk ^ *(long*)(pXor + 32);
+          if (!TxtComp.EqualNCInvariant(NumToStr.HexToString(esperado, HexPrefix.None, false, false), serial, false)) {
+            return;
+          }
+        }
+        if (!nuevo) {
+          *dummy = cacheUsuario != null ? 161 : 160;
+        }
+        else if (clave != null && Registry.WriteValue(clave, VALOR_USUARIO, usuario) && Registry.WriteValue(clave, VALOR_SERIAL, serial)) {
+          *dummy = 160;
+        }
+        else {
+          cacheUsuario = usuario;
+          cacheSerial = serial;
+          *dummy = 161;
+        }
+      }
+      catch (Exception) {
+        // The static constructor or ProductKey refuse an assembly without the product's key.
+      }
+    }
+
+    private const string VALOR_USUARIO = "Usuario", VALOR_SERIAL = "Serial";
+
+    /// <summary>
     /// These four static ulongs have no initializers and are set in the static constructor. CLSI
     /// and HKCR are read as four characters each, SoftwareBytes as 8 ASCII bytes and ClassesBytes
     /// as 7.
