@@ -3313,6 +3313,34 @@ namespace LorviTro.Col
         }
 
         /// <summary>
+        /// Inserts the items read from the stream at startIndex.
+        /// </summary>
+        /// <param name="startIndex">Start index.</param>
+        /// <param name="stream">Source data.</param>
+        /// <param name="maxLR">Max items to read.</param>
+        /// <param name="close">Last operation.</param>
+        /// <returns>Total count of items added.</returns>
+        public unsafe int Insert(int startIndex, Stream stream, int maxLR, bool close)
+        {
+            // Inserting at the end is an append. Otherwise Reserve opens maxLR slots at
+            // startIndex, the stream is read into them, and slots it did not fill are removed
+            // again, so the following items close up.
+            if (startIndex == this._size) return this.Append(stream, maxLR, close);
+            if (startIndex < 0 || startIndex > this._size) throw new ArgumentOutOfRangeException("startIndex", startIndex, Errors.NEGATIVE_OR_SUPERIOR_ARRAY);
+            Serializer.CalcStreamReadItems(stream, ref maxLR, 4);
+            if (maxLR != 0)
+            {
+                this.Reserve(startIndex, maxLR);
+                int read;
+                fixed (int* p = this._items) read = Serializer.StreamReadItems(stream, close, p + startIndex, maxLR, 4, null, 0);
+                if (read != maxLR) this.RemoveRange(startIndex + read, maxLR - read);
+                return read;
+            }
+            else if (close) stream.Close();
+            return 0;
+        }
+
+        /// <summary>
         /// Replace items from start index to the collection end with the items read from the stream.
         /// </summary>
         /// <param name="startIndex">Start index.</param>

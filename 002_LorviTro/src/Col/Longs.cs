@@ -2393,6 +2393,29 @@ namespace LorviTro.Col
 		}
 		
 		/// <summary>
+		/// Inserting at _size is an Append. Otherwise maxLR slots are reserved at startIndex, the
+		/// stream is read into them, and reserved slots the stream did not fill are removed again.
+		/// </summary>
+		public int Insert(int startIndex,Stream stream,int maxLR,bool close)
+		{
+			if(startIndex==_size){return Append(stream,maxLR,close);}
+			if(startIndex<0 || startIndex>_size){throw new ArgumentOutOfRangeException("startIndex",startIndex,Errors.NEGATIVE_OR_SUPERIOR_ARRAY);}
+			Uti.Serializer.CalcStreamReadItems(stream,ref maxLR,sizeof(long));
+			if(maxLR!=0){
+				Reserve(startIndex,maxLR);
+				int read;
+				fixed(long* pItems=_items){
+					read=Uti.Serializer.StreamReadItems(stream,close,pItems+startIndex,maxLR,sizeof(long),null,0);
+				}
+				if(read!=maxLR){RemoveRange(startIndex+read,maxLR-read);}
+				return read;
+			}else if(close){
+				stream.Close();
+			}
+			return 0;
+		}
+		
+		/// <summary>
 		/// Truncates at startIndex, then appends from the stream, so the old tail is always
 		/// discarded.
 		/// </summary>

@@ -1092,6 +1092,57 @@ namespace LorviTro.Col
         }
         #endregion
     /// <summary>
+    /// Last position of item in the whole content, or -1.
+    /// </summary>
+    public int LastIndexOf(char item) => LastIndexOf(item, 0);
+
+    /// <summary>
+    /// First position of str at or after startIndex under comp, or -1.
+    /// </summary>
+    public unsafe int IndexOf(string str, int startIndex, Ordinal comp)
+    {
+        fixed (char* pf = str) return IndexOf(pf, str.Length, startIndex, comp);
+    }
+
+    /// <summary>
+    /// Removes every match of arr under comp in the whole content and returns how many were
+    /// removed.
+    /// </summary>
+    public unsafe int RemoveAll(char[] arr, Ordinal comp)
+    {
+        int lf;
+        if (_size == 0 || _size < (lf = arr.Length))
+            return 0;
+        fixed (char* p = _items, pf = arr)
+            return TxtComp.Remove(false, p, p, _size, out _size, pf, lf, false, comp);
+    }
+
+    /// <summary>
+    /// Removes every match of arr under comp inside [startIndex, startIndex + count); the rest of
+    /// the content moves down to close the gap.
+    /// </summary>
+    public unsafe int RemoveAll(char[] arr, int startIndex, int count, Ordinal comp)
+    {
+        if (startIndex + count > _size || startIndex < 0 || count < 0)
+            throw new ArgumentOutOfRangeException("startIndex,count", Errors.NEGATIVE_OR_SUPERIOR_ARRAY);
+        int lf;
+        if (count == 0 || count < (lf = arr.Length))
+            return 0;
+        fixed (char* p = _items, pf = arr)
+        {
+            char* b = p + startIndex;
+            int outCount;
+            int removed = TxtComp.Remove(false, b, b, count, out outCount, pf, lf, false, comp);
+            if (removed != 0)
+            {
+                General.Copy(b + count, b + outCount, _size - (startIndex + count));
+                _size -= removed * lf;
+            }
+            return removed;
+        }
+    }
+
+    /// <summary>
     /// Removes all the arr matches, starting from array index 0 and to The end.
     /// </summary>
     /// <param name="arr">The array to search and remove.</param>

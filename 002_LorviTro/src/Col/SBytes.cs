@@ -3548,6 +3548,33 @@ namespace LorviTro.Col
 			return maxCount;
 		}
 
+		// Reads up to maxLR items from a stream and inserts them at startIndex
+		// Returns the count of items read
+		public unsafe int Insert(int startIndex, Stream stream, int maxLR, bool close)
+		{
+			// Inserting at Length is an append. Otherwise Reserve opens maxLR slots at startIndex,
+			// the stream is read into them, and the slots it did not fill are removed again.
+			if (startIndex == _size)
+				return Append(stream, maxLR, close);
+			if (startIndex < 0 || startIndex > _size)
+				throw new ArgumentOutOfRangeException("startIndex", startIndex, Errors.NEGATIVE_OR_SUPERIOR_ARRAY);
+			Serializer.CalcStreamReadItems(stream, ref maxLR, sizeof(sbyte));
+			if (maxLR != 0)
+			{
+				Reserve(startIndex, maxLR);
+				int read;
+				fixed (sbyte* p = _items)
+					read = Serializer.StreamReadItems(stream, close, p + startIndex, maxLR, sizeof(sbyte), null, 0);
+				if (read != maxLR)
+					RemoveRange(startIndex + read, maxLR - read);
+				return read;
+			}
+			else
+				if (close)
+					stream.Close();
+			return 0;
+		}
+
 		// Replaces the items from startIndex to the end with the items read from the stream
 		public int ReplaceRange(int startIndex, Stream stream, int maxLR, bool close)
 		{

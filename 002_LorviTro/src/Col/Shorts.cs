@@ -3666,6 +3666,33 @@ public sealed unsafe partial class Shorts
 			return maxCount;
 			}
 		/// <summary>
+		/// Inserts at <paramref name="startIndex">startIndex</paramref> the values copied from a stream until <paramref name="maxLR">the number of values</paramref>, or close the <paramref name="close">stream</paramref>.
+		/// </summary>
+		/// <returns>The number of copied values</returns>
+		public int Insert(int startIndex,Stream stream,int maxLR,bool close)
+			{
+			// Inserting at Length is an append. Otherwise `Reserve` opens maxLR slots at startIndex,
+			// the stream is read into them, and the slots it did not fill are removed again.
+			if(startIndex==_size)
+				return Append(stream,maxLR,close);
+			if(startIndex<0 || startIndex>_size)
+				throw new ArgumentOutOfRangeException("startIndex",startIndex,Errors.NEGATIVE_OR_SUPERIOR_ARRAY);
+			Serializer.CalcStreamReadItems(stream,ref maxLR,2);
+			if(maxLR!=0)
+				{
+				Reserve(startIndex,maxLR);
+				int read;
+				fixed(short* gm=_items)
+					read=Serializer.StreamReadItems(stream,close,gm+startIndex,maxLR,2,null,0);
+				if(read!=maxLR)
+					RemoveRange(startIndex+read,maxLR-read);
+				return read;
+				}
+			else if(close)
+				stream.Close();
+			return 0;
+			}
+		/// <summary>
 		/// Replace all values of the list from <paramref name="startIndex">startIndex</paramref> with the values copied from a stream until <paramref name="maxLR">the number of values</paramref> on the list, or close the <paramref name="close">stream</paramref>.
 		/// </summary>
 		/// <param name="startIndex">Index of the list from start to replace</param>

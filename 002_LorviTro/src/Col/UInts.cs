@@ -3978,6 +3978,37 @@ public sealed partial class UInts {
         }
 
         /// <summary>
+        /// Insert items read from the stream at startIndex, maxLR its maximum elements, close: close stream at the end
+        /// </summary>
+        /// <returns>count of items read from stream</returns>
+        public unsafe int Insert(int startIndex, System.IO.Stream stream, int maxLR, bool close) {
+            // Inserting at Length is an append. Otherwise Reserve opens maxLR slots at startIndex,
+            // the stream is read into them, and the slots it did not fill are removed again.
+            if (startIndex == _size) {
+                return Append(stream, maxLR, close);
+            }
+            if (startIndex < 0 || startIndex > _size) {
+                throw new ArgumentOutOfRangeException("startIndex", startIndex, Lit.Errors.NEGATIVE_OR_SUPERIOR_ARRAY);
+            }
+            Serializer.CalcStreamReadItems(stream, ref maxLR, 4);
+            if (maxLR != 0) {
+                Reserve(startIndex, maxLR);
+                int read;
+                fixed (uint* pd = _items) {
+                    read = Serializer.StreamReadItems(stream, close, (byte*)(pd + startIndex), maxLR, 4, null, 0);
+                }
+                if (read != maxLR) {
+                    RemoveRange(startIndex + read, maxLR - read);
+                }
+                return read;
+            }
+            else if (close) {
+                stream.Close();
+            }
+            return 0;
+        }
+
+        /// <summary>
         /// Replace items by array elements into the stream, maxCount its maximum elements [1-Int32.MaxValue], close: close stream at the end
         /// </summary>
         /// <param name="startIndex">start index where replaced</param>

@@ -1251,6 +1251,18 @@ if(maxCount!=0){EnsureAppend(maxCount);fixed(ulong* p=_items)
 {maxCount=Serializer.StreamReadItems(stream,close,p+_size,maxCount,8,null,0);}
 _size+=maxCount;}else if(close){stream.Close();}return maxCount;}
 /// <summary>
+/// Inserting at _size is an Append; otherwise maxLR slots are reserved at startIndex, the stream is
+/// read into them, and reserved slots it did not fill are removed again.
+/// </summary>
+public unsafe int Insert(int startIndex,Stream stream,int maxLR,bool close)
+{if(startIndex==_size){return Append(stream,maxLR,close);}
+if(startIndex<0 || startIndex>_size)
+{throw new ArgumentOutOfRangeException("startIndex",startIndex,Errors.NEGATIVE_OR_SUPERIOR_ARRAY);}
+Serializer.CalcStreamReadItems(stream,ref maxLR,8);
+if(maxLR!=0){Reserve(startIndex,maxLR);int read;fixed(ulong* p=_items)
+{read=Serializer.StreamReadItems(stream,close,p+startIndex,maxLR,8,null,0);}
+if(read!=maxLR){RemoveRange(startIndex+read,maxLR-read);}return read;}else if(close){stream.Close();}return 0;}
+/// <summary>
 /// Truncates at startIndex and then appends from the stream.
 /// </summary>
 public int ReplaceRange(int startIndex,Stream stream,int maxLR,bool close)

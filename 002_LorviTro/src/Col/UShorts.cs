@@ -2773,6 +2773,30 @@ namespace LorviTro.Col
             return maxCount;
         }
         /// <summary>
+        /// Inserts up to maxLR items from the stream at startIndex; inserting at Length is an
+        /// append. Reserve opens the slots first, and the ones the stream did not fill are removed
+        /// again, so the count actually read is returned.
+        /// </summary>
+        public int Insert(int startIndex, Stream stream, int maxLR, bool close)
+        {
+            if (startIndex == _size) return Append(stream, maxLR, close);
+            if (startIndex < 0 || startIndex > _size)
+                throw new ArgumentOutOfRangeException(
+                    "startIndex", startIndex, Errors.NEGATIVE_OR_SUPERIOR_ARRAY);
+            Serializer.CalcStreamReadItems(stream, ref maxLR, 2);
+            if (maxLR != 0)
+            {
+                Reserve(startIndex, maxLR);
+                int read;
+                fixed (ushort* ptr = _items)
+                    read = Serializer.StreamReadItems(stream, close, ptr + startIndex, maxLR, 2, null, 0);
+                if (read != maxLR) RemoveRange(startIndex + read, maxLR - read);
+                return read;
+            }
+            else if (close) stream.Close();
+            return 0;
+        }
+        /// <summary>
         /// Truncates at startIndex, then appends from the stream, so everything from startIndex on
         /// is replaced.
         /// </summary>

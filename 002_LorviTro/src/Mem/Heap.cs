@@ -101,6 +101,11 @@ namespace LorviTro.Mem
             : this((void*)size, clean)
         { }
 
+        /// <summary>A block of size bytes, not zeroed.</summary>
+        public Heap(int size)
+            : this((void*)size, false)
+        { }
+
         public Heap(uint size, bool clean)
             : this((void*)size, clean)
         { }

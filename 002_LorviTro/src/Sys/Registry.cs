@@ -551,6 +551,17 @@ namespace LorviTro.Sys
 			return (ushort)GetValue(key, val, (int)def);
 		}
 
+		/// <summary>
+		/// Reads the 8 raw bytes that WriteValue(long) stores; anything else yields the default.
+		/// </summary>
+		public unsafe static long GetValue(RegistryKey key, string val, long def)
+		{
+			byte[] obj = getValue(key, val, null) as byte[];
+			if (obj != null && obj.Length == 8)
+				fixed (byte* p = obj) return *(long*)p;
+			return def;
+		}
+
 		public static DateTime GetValue(RegistryKey key, string val, DateTime def)
 		{
 			try

@@ -245,6 +245,16 @@ namespace LorviTro.Sys
         /// </summary>
         static string computerName;
 
+        /// <summary>
+        /// True when computer names this machine: null, empty, "." or <see cref="ComputerName"/>
+        /// (ignoring case).
+        /// </summary>
+        public static bool IsMyComputer(string computer)
+        {
+            if (string.IsNullOrEmpty(computer) || computer == ".") return true;
+            return string.Equals(computer, ComputerName, StringComparison.OrdinalIgnoreCase);
+        }
+
         [DllImport("kernel32.dll", ExactSpelling = true)]
         unsafe extern static Int32 GetComputerNameA(byte* nameBuffer, Int32* bufferSize);
         public unsafe static string ComputerName

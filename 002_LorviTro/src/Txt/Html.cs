@@ -381,6 +381,85 @@ namespace LorviTro.Txt
             return sb.String;
         }
 
+        static System.Collections.Generic.Dictionary<string, string>? entities;
+
+        /// <summary>
+        /// Decodes the l chars at p into buf and returns the count written (never more than l):
+        /// named entities of <see cref="EntitiesList"/> and numeric ones (`&amp;#65;`, `&amp;#x41;`)
+        /// become their chars, anything else is copied as it is. With normalizeBlanks every run
+        /// of blanks (NBSP included) becomes one space and the ends are trimmed.
+        /// </summary>
+        static unsafe int htmlDecode(char* p, int l, char* buf, bool normalizeBlanks)
+        {
+            if (entities == null)
+            {
+                var d = new System.Collections.Generic.Dictionary<string, string>(EntitiesList.Length);
+                foreach (var e in EntitiesList)
+                {
+                    int m = e.IndexOf('-', 1);
+                    d[e.Substring(m + 1)] = e.Substring(0, m);
+                }
+                entities = d;
+            }
+            int n = 0;
+            for (int i = 0; i < l; i++)
+            {
+                char c = p[i];
+                if (c == '&')
+                {
+                    int j = i + 1;
+                    while (j < l && j - i <= 32 && p[j] != ';' && p[j] != '&') j++;
+                    if (j < l && p[j] == ';' && j > i + 1)
+                    {
+                        string name = new string(p, i + 1, j - i - 1);
+                        string? r = null;
+                        if (name[0] == '#')
+                        {
+                            bool hex = name.Length > 1 && (name[1] == 'x' || name[1] == 'X');
+                            int code;
+                            if (int.TryParse(name.Substring(hex ? 2 : 1), hex ? System.Globalization.NumberStyles.AllowHexSpecifier : System.Globalization.NumberStyles.None,
+                                             System.Globalization.CultureInfo.InvariantCulture, out code) && code >= 0 && code <= 0x10FFFF && (code < 0xD800 || code > 0xDFFF))
+                                r = char.ConvertFromUtf32(code);
+                        }
+                        else entities.TryGetValue(name, out r);
+                        if (r != null)
+                        {
+                            for (int k = 0; k < r.Length; k++) buf[n++] = r[k];
+                            i = j;
+                            continue;
+                        }
+                    }
+                }
+                buf[n++] = c;
+            }
+            if (normalizeBlanks) n = Texts.NormalizeBlanks(buf, buf, n, false, true, true, ' ');
+            return n;
+        }
+
+        /// <summary>Decodes the l chars at p (see the string overloads) and appends them to dest.</summary>
+        public static unsafe void HtmlDecode(char* p, int l, Chars dest, bool normalizeBlanks)
+        {
+            if (l <= 0) return;
+            var buf = new char[l];
+            fixed (char* b = buf) dest.Append(b, htmlDecode(p, l, b, normalizeBlanks));
+        }
+
+        /// <summary>Decodes the l chars at p (see the string overloads) and appends them to dest.</summary>
+        public static unsafe void HtmlDecode(char* p, int l, SB dest, bool normalizeBlanks)
+        {
+            if (l <= 0) return;
+            var buf = new char[l];
+            fixed (char* b = buf) dest.Append(b, htmlDecode(p, l, b, normalizeBlanks));
+        }
+
+        /// <summary>Position of the first char at or after start that an attribute value must encode ('"', '&amp;', '&lt;'), or -1.</summary>
+        static int IndexOfHtmlAttributeEncodingChars(string s, int start)
+        {
+            return s.IndexOfAny(attributeEncodingChars, start);
+        }
+
+        static readonly char[] attributeEncodingChars = { '"', '&', '<' };
+
         /// <summary>Transforms a `string` into a `HTML` compatible `string` that can be use as value of a `HTML` attribute.</summary>
         /// <param name="s">The `string` to convert.</param>
         /// <param name="nl2br">Replaces EOL (`\n`) `string` to an HTML line break.</param>

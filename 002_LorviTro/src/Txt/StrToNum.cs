@@ -28,6 +28,21 @@ namespace LorviTro.Txt
             return v < min || v > max ? -1 : (int)v;
         }
 
+        /// <summary>Same as the char overload for l ASCII digit bytes at p.</summary>
+        public static unsafe int StrToPositiveInt(byte* p, int l, int min, int max)
+        {
+            if (l < 1) return -1;
+            long v = 0;
+            for (int i = 0; i < l; i++)
+            {
+                int d = p[i] - '0';
+                if (d < 0 || d > 9) return -1;
+                v = v * 10 + d;
+                if (v > int.MaxValue) return -1;
+            }
+            return v < min || v > max ? -1 : (int)v;
+        }
+
         /// <summary>
         /// Reads a yes/no answer in Spanish or English. trim ignores outer blanks and ignoreCase
         /// the case. digits takes "1"/"0"; words "si", "sí", "yes", "true", "verdadero" / "no",
