@@ -1108,39 +1108,13 @@ namespace LorviTro.Col
     /// Removes every match of arr under comp in the whole content and returns how many were
     /// removed.
     /// </summary>
-    public unsafe int RemoveAll(char[] arr, Ordinal comp)
-    {
-        int lf;
-        if (_size == 0 || _size < (lf = arr.Length))
-            return 0;
-        fixed (char* p = _items, pf = arr)
-            return TxtComp.Remove(false, p, p, _size, out _size, pf, lf, false, comp);
-    }
+    public int RemoveAll(char[] arr, Ordinal comp) => RemoveAll(new string(arr), comp);
 
     /// <summary>
     /// Removes every match of arr under comp inside [startIndex, startIndex + count); the rest of
     /// the content moves down to close the gap.
     /// </summary>
-    public unsafe int RemoveAll(char[] arr, int startIndex, int count, Ordinal comp)
-    {
-        if (startIndex + count > _size || startIndex < 0 || count < 0)
-            throw new ArgumentOutOfRangeException("startIndex,count", Errors.NEGATIVE_OR_SUPERIOR_ARRAY);
-        int lf;
-        if (count == 0 || count < (lf = arr.Length))
-            return 0;
-        fixed (char* p = _items, pf = arr)
-        {
-            char* b = p + startIndex;
-            int outCount;
-            int removed = TxtComp.Remove(false, b, b, count, out outCount, pf, lf, false, comp);
-            if (removed != 0)
-            {
-                General.Copy(b + count, b + outCount, _size - (startIndex + count));
-                _size -= removed * lf;
-            }
-            return removed;
-        }
-    }
+    public int RemoveAll(char[] arr, int startIndex, int count, Ordinal comp) => RemoveAll(new string(arr), startIndex, count, comp);
 
     /// <summary>
     /// Removes all the arr matches, starting from array index 0 and to The end.

@@ -556,9 +556,13 @@ namespace LorviTro.com.Rutinas {
     }
 
     int Numero(int pos, int len) {
+      return Numero(codigo, pos, len);
+    }
+
+    static int Numero(string s, int pos, int len) {
       int n = 0;
       for (int i = pos; i < pos + len; i++) {
-        n = n * code9 + (codigo[i] - 48);
+        n = n * code9 + (s[i] - 48);
       }
       return n;
     }
@@ -577,11 +581,8 @@ namespace LorviTro.com.Rutinas {
         return ValidateResult.ItemNotFound;
       }
       fixed (char* pn = nuevo) {
-        int tc = (pn[11] - 48) * code9 + pn[12] - 48;
-        int pv = int.Parse(nuevo.Substring(13, 4));
-        int anio = 2000 + (pn[33] - 48) * code9 + pn[34] - 48;
-        int mes = (pn[35] - 48) * code9 + pn[36] - 48;
-        int dia = (pn[37] - 48) * code9 + pn[38] - 48;
+        int tc = Numero(nuevo, 11, 2), pv = Numero(nuevo, 13, 4);
+        int anio = 2000 + Numero(nuevo, 33, 2), mes = Numero(nuevo, 35, 2), dia = Numero(nuevo, 37, 2);
         if (tc < 1 || pv < 1 || pv > 9998 || anio < 2005 || mes < 1 || mes > 12 || dia < 1 || dia > DateTime.DaysInMonth(anio, mes)) {
           return ValidateResult.ItemNotFound;
         }
