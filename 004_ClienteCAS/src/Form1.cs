@@ -500,7 +500,7 @@ namespace ClienteCAS
         {
             // A null reference means the text changed since the last query, so it is rebuilt from
             // the box lowercased.
-            if (textoReferencia == null) textoReferencia = Texts.ToLower(texto.Text, TableCase.UNICODE);
+            if (textoReferencia == null) textoReferencia = Texts.ToLower(texto.Text, TableCase.Invariant);
             string localClaves = resultado.Text.ToLower();
             Strings campos = new Strings(Texts.Split(localClaves, true, true, ',', '\t', ';', '|'), true);
             for (int i = 0; i < campos.Length; i++)

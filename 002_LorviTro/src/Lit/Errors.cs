@@ -73,6 +73,7 @@ namespace LorviTro.Lit
         /// Invalid parameter.
         /// </summary>
         public static readonly string INVALID_PARAMETER = "A parameter is invalid.";
+        public static readonly string INTERNAL_ERROR = "Internal error.";
         /// <summary>
         /// Invalid time.
         /// </summary>

@@ -629,6 +629,11 @@ namespace LorviTro.Txt
 		}
 
 		/// <summary>
+		/// Last position of item in the whole content, or -1.
+		/// </summary>
+		public int LastIndexOf(char item) => LastIndexOf(item, 0);
+
+		/// <summary>
 		/// Searches backward only within [startIndex, _size). startIndex marks the lower bound of
 		/// the search, not the point it starts backward from.
 		/// </summary>

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using LorviTro.Col;
 using LorviTro.Lit;
 using LorviTro.Mem;
