@@ -562,7 +562,7 @@ namespace LorviTro.com.Rutinas {
     static int Numero(string s, int pos, int len) {
       int n = 0;
       for (int i = pos; i < pos + len; i++) {
-        n = n * code9 + (s[i] - 48);
+        n = n * 10 + (s[i] - 48);
       }
       return n;
     }
@@ -730,7 +730,7 @@ namespace LorviTro.com.Rutinas {
       for (int i = 0; i < 39; i++) {
         suma += (p[i] - 48) * ((i & 1) == 0 ? 3 : 1);
       }
-      return (code9 - suma % code9) % code9;
+      return (10 - suma % 10) % 10;
     }
 
     /// <summary>
