@@ -51,14 +51,12 @@ namespace ClienteCAS
             try
             {
                 HttpWebRequest request = (HttpWebRequest)WebRequest.Create(uri);
-                request.Method = "GET";
                 request.Timeout = TimeOut;
-                request.AllowAutoRedirect = true;
                 request.UserAgent = "ClienteCAS";
                 request.AutomaticDecompression = DecompressionMethods.GZip | DecompressionMethods.Deflate;
                 using (HttpWebResponse response = (HttpWebResponse)request.GetResponse())
                 using (Stream stream = response.GetResponseStream())
-                using (StreamReader reader = new StreamReader(stream, GetEncoding(response.CharacterSet), true))
+                using (StreamReader reader = new StreamReader(stream, GetEncoding(response.ContentType), true))
                     return new Chars(reader.ReadToEnd());
             }
             catch (WebException) { return null; }
@@ -66,12 +64,16 @@ namespace ClienteCAS
             catch (NotSupportedException) { return null; }
         }
 
-        /// <summary>The encoding named by `charset`, or UTF-8 when it is missing or unknown.</summary>
-        static Encoding GetEncoding(string charset)
+        /// <summary>
+        /// The encoding named by the charset of `contentType`, or UTF-8 when it names none or an
+        /// unknown one (HttpWebResponse.CharacterSet would give ISO-8859-1 for a missing charset).
+        /// </summary>
+        static Encoding GetEncoding(string contentType)
         {
-            if (!string.IsNullOrEmpty(charset))
+            int i = contentType == null ? -1 : contentType.IndexOf("charset=", StringComparison.OrdinalIgnoreCase);
+            if (i != -1)
             {
-                try { return Encoding.GetEncoding(charset.Trim('"', '\'', ' ')); }
+                try { return Encoding.GetEncoding(contentType.Substring(i + 8).Split(';')[0].Trim('"', '\'', ' ')); }
                 catch (ArgumentException) { }
             }
             return new UTF8Encoding(false);

@@ -2,7 +2,7 @@
  * TermService: a local stand-in for the term-extraction web service that ClienteCAS posts to
  * ("Generar Claves!"), which can no longer be reached. It listens on 127.0.0.1 (port from the first
  * argument, 8089 by default) with HttpListener, takes the same form fields (`appid`, `context` and
- * the optional `query`), sent as a urlencoded POST body or as a GET query string, and answers with
+ * the optional `query`), sent as a urlencoded POST body, and answers with
  * an XML result set (`ResultSet` holding one `Result` element per term, with its inline schema) that
  * DataSet.ReadXml loads as one table whose first column is the term.
  * The terms are worked out from the posted text: the query phrase and the query words that occur in
@@ -62,19 +62,14 @@ namespace TermService
         static void Handle(HttpListenerContext ctx)
         {
             HttpListenerRequest req = ctx.Request;
-            string form;
-            if (req.HttpMethod == "POST")
+            if (req.HttpMethod != "POST")
             {
-                using (var reader = new StreamReader(req.InputStream, Encoding.UTF8))
-                    form = reader.ReadToEnd();
-            }
-            else if (req.HttpMethod == "GET")
-                form = req.Url.Query.TrimStart('?');
-            else
-            {
-                Reply(ctx.Response, 405, ErrorXml("only GET and POST are accepted"));
+                Reply(ctx.Response, 405, ErrorXml("only POST is accepted"));
                 return;
             }
+            string form;
+            using (var reader = new StreamReader(req.InputStream, Encoding.UTF8))
+                form = reader.ReadToEnd();
             Dictionary<string, string> fields = ParseForm(form);
             fields.TryGetValue("appid", out string appid);
             fields.TryGetValue("context", out string context);

@@ -5,8 +5,8 @@ namespace LorviTro.Txt
     /// <summary>
     /// Strings made to be written in place (through <c>fixed</c>) and used as buffers by the
     /// builders. Each one is allocated with its full capacity as its length; the builders may
-    /// later store a shorter length in it. <see cref="Capacity"/> knows only the strings made
-    /// here, so a string from elsewhere is never taken as a buffer.
+    /// later store a shorter length in it. <see cref="Capacity"/> remembers the capacity of the
+    /// strings made here; any other string holds just its own length.
     /// </summary>
     public static class Mutables
     {
@@ -19,11 +19,11 @@ namespace LorviTro.Txt
             return s;
         }
 
-        /// <summary>Capacity of a string made by Create, or 0 for any other string.</summary>
+        /// <summary>Capacity of a string made by Create, the length of any other string, or 0 for null.</summary>
         public static int Capacity(string str)
         {
             object cap;
-            return str != null && caps.TryGetValue(str, out cap) ? (int)cap : 0;
+            return str == null ? 0 : caps.TryGetValue(str, out cap) ? (int)cap : str.Length;
         }
 
         /// <summary>A new string of length chars, all '\0'.</summary>
