@@ -17,12 +17,12 @@ namespace LorviTro.Tests
 
         static Barras1702 Filled()
         {
-            var barras = new Barras1702();
-            Assert.Equal(ValidateResult.Changed, barras.SetearCuit("20123456786"));
+            // As the window starts: type, point of sale and date set, then CUIT and CAI typed.
+            var barras = new Barras1702(new DateTime(2026, 12, 31), 3, 1);
+            // Changed only once the whole code is valid: the window redraws on it.
+            Assert.Equal(ValidateResult.Validated, barras.SetearCuit("20123456786"));
+            Assert.False(barras.Valido);
             Assert.Equal(ValidateResult.Changed, barras.SetearCai("12345678901234"));
-            barras.SetearTC(1);
-            barras.SetearPV(3);
-            barras.SetearVencimiento(new DateTime(2026, 12, 31));
             return barras;
         }
 

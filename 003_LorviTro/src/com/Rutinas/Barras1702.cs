@@ -679,7 +679,8 @@ namespace LorviTro.com.Rutinas {
     /// <summary>
     /// Writes the digits of one field at pos, unless the field already holds them, and marks the
     /// field; a valid code, or one whose fields are now all written, gets its check digit and
-    /// bar pattern computed again.
+    /// bar pattern computed again. Changed means a valid code changed; a field stored while others
+    /// are missing is Validated.
     /// </summary>
     ValidateResult Escribir(string digitos, int pos, int bit) {
       if (Tiene(bit) && string.CompareOrdinal(codigo, pos, digitos, 0, digitos.Length) == 0) {
@@ -694,6 +695,7 @@ namespace LorviTro.com.Rutinas {
         }
         else {
           ptr[39] = (char)(marca | bit);
+          return ValidateResult.Validated;
         }
       }
       return ValidateResult.Changed;
