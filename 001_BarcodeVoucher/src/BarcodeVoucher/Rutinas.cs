@@ -1039,7 +1039,9 @@ namespace BarcodeVoucher
 				Registry.WriteValue(key,Literales.KEY_ALTO_CB,Rutinas.alto);
 				Registry.WriteValue(key,Literales.KEY_ANCHO_CB,Rutinas.ancho);
 			}
-			Rutinas.Redibujar(false);
+			// Mono validates every child, disabled ones too, when the form closes.
+			if (barras.Valido)
+				Rutinas.Redibujar(false);
 		}
 
 		/// <summary>

@@ -569,15 +569,16 @@ namespace LorviTro.com.Rutinas {
 
     /// <summary>
     /// Takes a whole code of 39 digits (the 40th is computed) or 40 (the 40th is verified). An
-    /// empty text is a FormatError, other digits counts or invalid fields are ItemNotFound, and a
+    /// empty text or one with other characters than digits (such as the window's placeholder) is a
+    /// FormatError, other digits counts or invalid fields are ItemNotFound, and a
     /// wrong CUIT or final check digit is ChecksumError; a refused code leaves the stored one.
     /// </summary>
     public ValidateResult Setear(string nuevo) {
-      if (nuevo == null || nuevo.Length == 0) {
+      if (nuevo == null || nuevo.Length == 0 || !Digitos(nuevo, 0, nuevo.Length)) {
         return ValidateResult.FormatError;
       }
       int n = nuevo.Length;
-      if ((n != 39 && n != 40) || !Digitos(nuevo, 0, n) || nuevo[31] != '2' || nuevo[32] != '0') {
+      if ((n != 39 && n != 40) || nuevo[31] != '2' || nuevo[32] != '0') {
         return ValidateResult.ItemNotFound;
       }
       fixed (char* pn = nuevo) {
