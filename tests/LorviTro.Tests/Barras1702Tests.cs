@@ -44,6 +44,8 @@ namespace LorviTro.Tests
             Assert.Equal(12, barras.Vencimiento.Month);
             Assert.Equal(ValidateResult.ChecksumError, barras.Setear(Code39 + "5"));
             Assert.Equal(ValidateResult.ItemNotFound, barras.Setear(Code39.Substring(1)));
+            // The window's placeholder is no code: it stays, with no message.
+            Assert.Equal(ValidateResult.FormatError, barras.Setear("Escribir el c\u00f3digo aqu\u00ed..."));
             Assert.Equal(Code39 + "4", barras.Codigo);
         }
 
