@@ -52,5 +52,23 @@ namespace LorviTro.Tests
             Assert.Equal(unchecked((int)0xE40C292C), new PByte(a, 1).GetHashCode());
             Assert.Equal(unchecked((int)2166136261), new PByte(a, 0).GetHashCode());
         }
+
+        [Fact]
+        public void HeapBlocksKeepTheirSizeAndContentWhenTheyGrow()
+        {
+            using (var heap = new Heap(16, true))
+            {
+                var p = (byte*)heap.Pointer;
+                Assert.Equal(16, heap.Size);
+                for (int i = 0; i < 16; i++) Assert.Equal(0, p[i]);
+                p[15] = 42;
+                // Grown with clean set, the old bytes stay and the added ones are zero.
+                p = (byte*)heap.ChangeSize(1 << 20, true);
+                Assert.Equal(1 << 20, heap.Size);
+                Assert.Equal(42, p[15]);
+                Assert.Equal(0, p[(1 << 20) - 1]);
+            }
+            Assert.True(Heap.Compact() >= 0);
+        }
     }
 }

@@ -43,5 +43,35 @@ namespace LorviTro.Tests
             Assert.Equal(ValidateResult.ValidatedNormalized, Number(ref yes, ref num, NumericMode.Bool, NumericAccept.None));
             Assert.Equal(1m, num);
         }
+
+        [Fact]
+        public void CodePagesConvertTextBothWays()
+        {
+            // The Windows ANSI page of the library's defaults, one byte a character.
+            var ansi = CodePage.AnsiDefault;
+            Assert.Equal(1, ansi.MaxSize);
+            var bytes = new byte[8];
+            Assert.Equal(4, ansi.CharsToBytes(false, "añ€x", bytes));
+            Assert.Equal(new byte[] { 0x61, 0xF1, 0x80, 0x78 }, System.Linq.Enumerable.Take(bytes, 4));
+            Assert.Equal("añ€x", ansi.GetString(bytes, 0, 4));
+            // A character the page lacks becomes a look-alike, or '?' where no best fit is allowed.
+            Assert.Equal(2, ansi.CharsToBytes(false, "Ā中", bytes));
+            Assert.Equal("A?", ansi.GetString(bytes, 0, 2));
+            Assert.Equal(1, ansi.CharsToBytes(true, "Ā", bytes));
+            Assert.Equal((byte)'?', bytes[0]);
+
+            var utf8 = new CodePage(65001);
+            Assert.Equal(4, utf8.MaxSize);
+            Assert.Equal(6, utf8.CharsToBytes(false, "añ€", bytes));
+            Assert.Equal("añ€", utf8.GetString(bytes, 0, 6));
+            Assert.False(new CodePage(65535).IsSupported);
+        }
+
+        [Fact]
+        public void CsvQuotesTextSkipsEmptyRowsAndReplacesLineBreaks()
+        {
+            var rows = new[] { new[] { "a", "b,c", "" }, null, new[] { "1", "x\r\ny" } };
+            Assert.Equal("\"a\",\"b,c\",\"\"\r\n1,\"x\u23CEy\"\r\n", Csv.CreateCsv(rows, ',', '"', '"', '\u23CE', true, true, false, false, true));
+        }
     }
 }
