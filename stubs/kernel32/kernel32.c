@@ -425,10 +425,15 @@ int HeapFree(void *heap, int flags, void *block)
 	return 1;
 }
 
-size_t HeapSize(void *heap, int flags, void *block) { return *(size_t *)((char *)block - 16); }
+size_t HeapSize(void *heap, int flags, void *block)
+{
+	if (!block) { errno = ERROR_INVALID_PARAMETER; return (size_t)-1; }
+	return *(size_t *)((char *)block - 16);
+}
 
 void *HeapReAlloc(void *heap, int flags, void *block, size_t size)
 {
+	if (!block) { errno = ERROR_INVALID_PARAMETER; return NULL; }
 	size_t old = HeapSize(heap, flags, block);
 	char *p = realloc((char *)block - 16, size + 16);
 	if (!p) return NULL;
