@@ -205,18 +205,31 @@ static void ini_free(Ini *ini)
 
 static const char *skip_blanks(const char *s) { while (*s == ' ' || *s == '\t') s++; return s; }
 
-/* The name of the section that a header line opens, without brackets and blanks, or NULL. */
+/* Copies text into buf of size bytes: cut to fit, with one terminating zero. */
+static unsigned copy_value(char *buf, unsigned size, const char *s, size_t n)
+{
+	if (size == 0) return 0;
+	if (n > size - 1) n = size - 1;
+	memcpy(buf, s, n);
+	buf[n] = 0;
+	return (unsigned)n;
+}
+
+/* Copies the text from s to e into name, without trailing blanks. */
+static int trimmed_name(const char *s, const char *e, char *name, size_t size)
+{
+	while (e > s && (e[-1] == ' ' || e[-1] == '\t')) e--;
+	copy_value(name, (unsigned)size, s, (size_t)(e - s));
+	return 1;
+}
+
+/* The name of the section that a header line opens, without brackets and blanks; 0 if none. */
 static int section_name(const char *line, char *name, size_t size)
 {
 	line = skip_blanks(line);
 	if (*line != '[') return 0;
 	const char *s = skip_blanks(line + 1), *e = strchr(s, ']');
-	if (!e) e = s + strlen(s);
-	while (e > s && (e[-1] == ' ' || e[-1] == '\t')) e--;
-	size_t n = (size_t)(e - s) < size - 1 ? (size_t)(e - s) : size - 1;
-	memcpy(name, s, n);
-	name[n] = 0;
-	return 1;
+	return trimmed_name(s, e ? e : s + strlen(s), name, size);
 }
 
 /* The key of a line inside a section, trimmed; comments and blank lines have none. */
@@ -225,12 +238,7 @@ static int key_name(const char *line, char *name, size_t size)
 	line = skip_blanks(line);
 	if (*line == 0 || *line == ';' || *line == '[') return 0;
 	const char *e = strchr(line, '=');
-	if (!e) e = line + strlen(line);
-	while (e > line && (e[-1] == ' ' || e[-1] == '\t')) e--;
-	size_t n = (size_t)(e - line) < size - 1 ? (size_t)(e - line) : size - 1;
-	memcpy(name, line, n);
-	name[n] = 0;
-	return 1;
+	return trimmed_name(line, e ? e : line + strlen(line), name, size);
 }
 
 /* Index of the header of the section, or -1; *end gets the index after its last line. */
@@ -253,16 +261,6 @@ static int find_key(const Ini *ini, int from, int to, const char *key)
 	for (int i = from; i < to; i++)
 		if (key_name(ini->lines[i], name, sizeof name) && strcasecmp(name, key) == 0) return i;
 	return -1;
-}
-
-/* Copies text into buf of size bytes: cut to fit, with one terminating zero. */
-static unsigned copy_value(char *buf, unsigned size, const char *s, size_t n)
-{
-	if (size == 0) return 0;
-	if (n > size - 1) n = size - 1;
-	memcpy(buf, s, n);
-	buf[n] = 0;
-	return (unsigned)n;
 }
 
 /* Appends a name to a list of zero-terminated names; a list cut short ends in two zeros. */
@@ -302,8 +300,8 @@ unsigned GetPrivateProfileStringA(const char *app, const char *key, const char *
 	Ini ini;
 	unsigned pos = 0;
 	char name[1024];
+	if (size == 0) return 0;
 	int loaded = ini_load(file, &ini), end = 0;
-	if (size == 0) { ini_free(&ini); return 0; }
 	ret[0] = 0;
 	if (app == NULL || key == NULL) {
 		/* Section names, or the keys of one section, each ended by a zero, with one more at the end. */
