@@ -3,6 +3,9 @@ using LorviTro.Col;
 using LorviTro.Mem;
 using Xunit;
 
+// Under Mono, windows made at once on different threads crash in GDI+/Pango: the tests run one at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
 namespace LorviTro.Tests
 {
     public unsafe class CoreTests
