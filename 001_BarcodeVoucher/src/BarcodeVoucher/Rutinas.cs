@@ -1236,6 +1236,7 @@ namespace BarcodeVoucher
 				Boxs.ShowError(form,
 					Literales.ERROR_IMPRESION + ex.Message,
 					Literales.ERROR_IMPRESION_TITULO);
+				doc.Dispose();
 				doc = null;
 			}
 			dialog.Dispose();
@@ -1276,6 +1277,7 @@ namespace BarcodeVoucher
 				Boxs.ShowError(form,
 					Literales.ERROR_AJUSTE_PAGINA + ex.Message,
 					Literales.ERROR_IMPRESION_TITULO);
+				doc.Dispose();
 				doc = null;
 			}
 			dialog.Dispose();
@@ -1304,6 +1306,7 @@ namespace BarcodeVoucher
 				Boxs.ShowError(form,
 					Literales.ERROR_PREVIEW + ex.Message,
 					Literales.ERROR_IMPRESION_TITULO);
+				doc.Dispose();
 				doc = null;
 			}
 			dialog.Dispose();
@@ -1457,6 +1460,9 @@ namespace BarcodeVoucher
 			img.Dispose();
 			s.Dispose();
 			imprimir.Dispose();
+			formato.Dispose();
+			if (bla!=actualBrush)
+				bla.Dispose();
 		}
 
 		/// <summary>
