@@ -692,7 +692,7 @@ namespace LorviTro.Col {
                 return;
             }
             // Truncation only moves _size. The chars beyond it stay in the array.
-            if (_size > length) {
+            if (_size > length && length >= 0) {
                 _size = length;
                 return;
             }

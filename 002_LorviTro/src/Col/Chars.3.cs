@@ -1024,7 +1024,7 @@ public sealed partial class Chars
         if(_size == length)
             return;
 
-        if(_size > length){
+        if(_size > length && length >= 0){
             // Cutting only lowers _size; the chars past the new length stay in _items and are not
             // cleared. For example, _size 8 and length 5 leave _size at 5.
             _size = length;
