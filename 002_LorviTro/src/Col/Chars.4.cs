@@ -882,10 +882,11 @@ namespace LorviTro.Col
 					case (char)0x2029:   // Paragraph separator
 					case (char)0x202F:   // Narrow no-break space
 					case (char)0x3000:   // Ideographic space
-					break;
+					goto sepFound;
 					}
 				}
 				// [space,medioWrap) => medioWrap
+				sepFound:
 				if (large < medioWrap)
 				{
 					// A hard break writes, in order, the li chars of pi, the prefix and wrap0
