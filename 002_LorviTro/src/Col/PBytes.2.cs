@@ -522,7 +522,7 @@ namespace LorviTro.Col
         }
         public unsafe void CopyTo(PByte[] arr, int startIndex, int count)
         {
-            if (startIndex > _size || startIndex < 0 || count < 0 || count > arr.Length)
+            if (startIndex > _size || startIndex < 0 || count < 0 || count > arr.Length || startIndex + count > _size)
                 throw new ArgumentOutOfRangeException("startIndex,count", Errors.NEGATIVE_OR_SUPERIOR_ARRAY);
             if (count != 0)
                 fixed (PByte* pSrc = _items, pDest = arr) P.Copy(pSrc + startIndex, pDest, count);
