@@ -735,7 +735,7 @@ namespace LorviTro.Int
 											return u;
 										if(pv.Pointer[pv.Length] == '.') {
 											char r = pv.Pointer[pv.Length+1];
-											if(r <= '9' && r >= '0' || r >= 'a' && r <= 'z' || r >= 'A' && r < 'Z')
+											if(r <= '9' && r >= '0' || r >= 'a' && r <= 'z' || r >= 'A' && r <= 'Z')
 												continue;
 										}
 										else if(rit.Length != 0 && rit.Pointer[rit.Length] == '.')
