@@ -841,6 +841,7 @@ namespace LorviTro.Mem
 					case  7: do { *(int*)p = *(int*)pr; *(short*)(p + 4) = *(short*)(pr + 4); *(p + 6) = *(pr + 6); p += 7; } while (++i < tot); return;
 				};
 			}
+			if (tot <= 0) return;
 			// With more than 15 repetitions, a pattern shorter than 2048 bytes and a pattern
 			// address above MaximumStack, the pattern is first copied into a stack buffer and read
 			// from there. This happens only while the current frame is still above MinimumStack.
