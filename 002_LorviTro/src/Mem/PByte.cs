@@ -259,7 +259,7 @@ namespace LorviTro.Mem {
                     goto inc;
                 }
                 if (right)
-                    while (Comp.Exist(pTrim, lTrim, p[--l]) && l != -1);
+                    while (--l != -1 && Comp.Exist(pTrim, lTrim, p[l]));
                 else goto set;
             inc:
                 l++;
