@@ -112,10 +112,10 @@ namespace LorviTro.Sys
     [DllImport(KERNEL32, ExactSpelling = true, CharSet = CharSet.Ansi)] public static extern int GetCurrentDirectoryA(int nBufferLength, byte* lpBuffer);
     [DllImport(KERNEL32, CharSet = CharSet.Auto)] public static extern bool SetCurrentDirectory(string path);
     /// <summary>
-    /// Declared with CharSet.Ansi yet passing char pointers; any change must keep the pointer type
+    /// Declared with CharSet.Unicode to match its char pointers; any change must keep the pointer type
     /// matched to the entry point that gets bound.
     /// </summary>
-    [DllImport(KERNEL32, CharSet = CharSet.Ansi)] public static extern int GetLongPathName(char* path, char* longPathBuffer, int bufferLength);
+    [DllImport(KERNEL32, CharSet = CharSet.Unicode)] public static extern int GetLongPathName(char* path, char* longPathBuffer, int bufferLength);
 
     /// <summary>
     /// Fails on read-only files; check with GetLastError.
