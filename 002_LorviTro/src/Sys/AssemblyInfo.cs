@@ -168,7 +168,7 @@ namespace LorviTro.Sys {
                         return (ca[i] as AssemblyVersionAttribute).Version;
                     }
                 }
-                return Others.Empty;
+                return AssemblyName.Version != null ? AssemblyName.Version.ToString() : Others.Empty;
             }
         }
         public String AssemblyFileVersion {
