@@ -35,6 +35,6 @@ namespace LorviTro.Sys
     /// <summary>
     /// Sizes of 2 GB or more clamp to int.MaxValue.
     /// </summary>
-    public int SizeInt => (sizeLow & 2147483648U) == 0U ? (int)sizeLow : int.MaxValue;
+    public int SizeInt => sizeHigh == 0U && (sizeLow & 2147483648U) == 0U ? (int)sizeLow : int.MaxValue;
   }
 }
