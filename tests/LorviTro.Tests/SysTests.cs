@@ -21,6 +21,11 @@ namespace LorviTro.Tests
                 ini.WriteKey("Main", "Count", "-1");
                 ini.WriteKey("Other", "Flag", "yes");
                 ini.WriteKey("Main", "Name", "Ñandú");
+                // A value longer than the read buffer grows it and is read whole.
+                string longValue = new string('x', 2000);
+                ini.WriteKey("Long", "Value", longValue);
+                Assert.Equal(longValue, ini.GetString("Long", "Value", ""));
+                ini.RemoveSection("Long");
                 // Section and key names are found whatever their case; the value keeps its own.
                 Assert.Equal("Ñandú", ini.GetString("main", "NAME", "none"));
                 Assert.Equal(-1, ini.GetInt("Main", "Count", 7));

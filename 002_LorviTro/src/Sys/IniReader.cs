@@ -219,7 +219,7 @@ namespace LorviTro.Sys
 				if (ret >= lenMaxCapacity - 1)
 				{
 					if (ReturnString.Capacity > 1 << 20) break;
-					ReturnString.EnsureAppend((int)lenMaxCapacity);
+					ReturnString.EnsureAppend((int)lenMaxCapacity * 2);
 					continue;
 				}
 				// Zero means an empty value, or a missing key with an empty default; both give an
