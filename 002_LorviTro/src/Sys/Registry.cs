@@ -76,7 +76,10 @@ namespace LorviTro.Sys
 					throw new ArgumentException(Errors.INVALID_KEY, "key");
 				return null;
 			}
-			return GetKey(registryKey, key, writeMode);
+			if (Info.IsMyComputer(computer))
+				return GetKey(registryKey, key, writeMode);
+			using (registryKey)
+				return GetKey(registryKey, key, writeMode);
 		}
 
 		/// <summary>
