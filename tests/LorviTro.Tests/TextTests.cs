@@ -59,6 +59,9 @@ namespace LorviTro.Tests
             Assert.Equal("A?", ansi.GetString(bytes, 0, 2));
             Assert.Equal(1, ansi.CharsToBytes(true, "Ā", bytes));
             Assert.Equal((byte)'?', bytes[0]);
+            // One character at a time: '€' is exact in 1252 even where no best fit is allowed.
+            Assert.Equal(0x80, ansi.CharToInt('€', true));
+            Assert.Equal(-1, ansi.CharToInt('Ā', true));
 
             var utf8 = new CodePage(65001);
             Assert.Equal(4, utf8.MaxSize);

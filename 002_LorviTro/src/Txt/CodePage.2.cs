@@ -187,7 +187,7 @@ namespace LorviTro.Txt {
           fixed(byte* po=arrOrig) def=new CodePage(po,(int)num,def,out cantidad);
           // Moves the position back when the bytes read are more than the mark, so the bytes after
           // the mark can be read again.
-          if((int)num!=cantidad) stream.Position=stream.Position-(num+cantidad);
+          if((int)num!=cantidad) stream.Position=stream.Position-(num-cantidad);
         }
       }
       // Copies both fields from def, which by now holds either the detected page or the caller's
@@ -213,7 +213,7 @@ namespace LorviTro.Txt {
           byte[] arrOrig=new byte[sign];
           num=stream.Read(arrOrig,0,sign);
           fixed(byte* po=arrOrig) def=new CodePage(po,(int)num,def,out sign);
-          if((int)num!=sign) stream.Position=stream.Position-(num+sign);
+          if((int)num!=sign) stream.Position=stream.Position-(num-sign);
         } else sign=0;
       } else sign=0;
       codePage=def.codePage; codeSize=def.codeSize;
@@ -926,14 +926,14 @@ namespace LorviTro.Txt {
         // directly.
         if(c<256) {
           if(c<128 || c>159) return c;
-        }else if(noBestFitChar) return -1;
+        }
         break;
       }
       ThrowIfUnSupported();
       int conDef=0,result=0;
       // Converts one character into a 4-byte int. If the system used the default character, the
       // result is -1 instead of a value.
-      if(wideCharToMultiByte(codePage,noBestFitChar?NO_BEST_FIT_CHARS:0,&c,1,(byte*)&result,4,null,&conDef)==0) errorWCMB(false);
+      if(wideCharToMultiByte(codePage,noBestFitChar?NO_BEST_FIT_CHARS:0,&c,1,(byte*)&result,4,null,(codePage==CP_UTF7 || codePage==CP_UTF8)?null:&conDef)==0) errorWCMB(false);
       if(conDef!=0) return -1;
       return result;
     }

@@ -1771,13 +1771,11 @@ namespace LorviTro.Txt {
                     goto default;
                 
                 // Chars below 256 outside 0x80–0x9F return unchanged, because code page 1252
-                // matches those values. The 0x80–0x9F range goes to the Win32 call, and so do
-                // larger chars unless noBestFitChar returns -1 for them.
+                // matches those values. The 0x80–0x9F range and larger chars go to the Win32
+                // call, since 1252 encodes some of them exactly, such as '€' as 0x80.
                 case CP_Latin1Ansi:
                     if(c < 256) {
                         if(c < 0x080 || c > 0x09F) return c;
-                    } else if(noBestFitChar) {
-                        return -1;
                     }
                     goto default;
                 
