@@ -1818,7 +1818,7 @@ namespace LorviTro.Txt {
                     int dst = 0;
                     // rem receives whether the default character was used and dst the encoded
                     // bytes. A failure goes to errorWCMB without allowIB, so it always throws.
-                    int res = wideCharToMultiByte(codePage, noBestFitChar ? NO_BEST_FIT_CHARS : 0, &c, 1, (byte*)&dst, 4, null, &rem);
+                    int res = wideCharToMultiByte(codePage, noBestFitChar ? NO_BEST_FIT_CHARS : 0, &c, 1, (byte*)&dst, 4, null, (codePage == CP_UTF7 || codePage == CP_UTF8) ? null : &rem);
                     
                     if(res == 0)
                         errorWCMB(false);
@@ -2256,7 +2256,8 @@ namespace LorviTro.Txt {
                         read = stream.Read(arrTemp, tempIndex, jump);
                         if(read != jump) {
                             if(hs == 1 || !IsFixedSize) {
-                                maxChars = read;
+                                if(read < maxChars)
+                                    maxChars = read;
                             } else if(read < hs) {
                                 maxChars = 0;
                                 read = 0;
