@@ -75,6 +75,8 @@ namespace LorviTro.Tests
         {
             var rows = new[] { new[] { "a", "b,c", "" }, null, new[] { "1", "x\r\ny" } };
             Assert.Equal("\"a\",\"b,c\",\"\"\r\n1,\"x\u23CEy\"\r\n", Csv.CreateCsv(rows, ',', '"', '"', '\u23CE', true, true, false, false, true));
+            // A quote inside a quoted field is doubled, as RFC 4180 asks.
+            Assert.Equal("\"say \"\"hi\"\", ok\"\n", Csv.CreateCsv(new[] { new[] { "say \"hi\", ok" } }, ',', '"', '"', '\u23CE', false, true, false, true, true));
         }
     }
 }

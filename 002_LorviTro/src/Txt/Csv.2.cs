@@ -75,6 +75,7 @@ namespace LorviTro.Txt
                   {
                     bp[i] = 1;
                     j += 2;
+                    for (int w = 0; w != v; w++) if (p[w] == iQuote || p[w] == fQuote) j++;
                   }
                 }
               }
@@ -126,6 +127,7 @@ namespace LorviTro.Txt
                         break;
                       default:
                         tp[q++] = ch;
+                        if (bp[i] == 1 && (ch == iQuote || ch == fQuote)) tp[q++] = ch;
                         break;
                     }
                   }

@@ -118,6 +118,7 @@ namespace LorviTro.Txt
                             {
                                 b0[i2] = true;
                                 val += 2;
+                                for (var q = 0; q < o; q++) if (p2[q] == iQuote || p2[q] == fQuote) val++;
                             }
                         }
                         // Characters are counted at full length here. A CR LF pair inside a field
@@ -180,6 +181,7 @@ namespace LorviTro.Txt
                                                 break;
                                             default:                    //OUTPUT ANY CHARACTER
                                                 pd[val++] = ch0;
+                                                if (b0[len] && (ch0 == iQuote || ch0 == fQuote)) pd[val++] = ch0;
                                                 break;
                                         }
                                     }
