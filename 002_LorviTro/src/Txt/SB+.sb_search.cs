@@ -214,6 +214,9 @@ namespace LorviTro.Txt
             if (startIndex < 0 || arrIndex < 0)
                 throw new ArgumentOutOfRangeException("startIndex,arrIndex", Lit.Errors.NEGATIVE);
 
+            if (array2 == null)
+                return 1;
+
             // lb starts as the array length and later becomes what remains of the array after
             // arrIndex; lm becomes what remains of the buffer after startIndex.
             int lm, lb = array2.Length, res;
@@ -296,6 +299,9 @@ namespace LorviTro.Txt
 
                 throw new ArgumentOutOfRangeException("count", count, Lit.Errors.NEGATIVE);
             }
+
+            if (array2 == null)
+                return 1;
 
             int lb = array2.Length;
             // Exhausted remainders are settled as in the three-argument overload, and count does

@@ -118,12 +118,15 @@ namespace LorviTro.Txt
 		/// <summary>
 		/// Compares the buffer tail from startIndex with the array tail from arrIndex. An offset at
 		/// or past its end counts as an empty tail, so two empty tails compare as 0. A null array
-		/// throws NullReferenceException when Length is read.
+		/// sorts before the buffer.
 		/// </summary>
 		public unsafe int CompareTo(char[] array2, int startIndex, int arrIndex)
 		{
 			if (startIndex < 0 || arrIndex < 0)
 				throw new ArgumentOutOfRangeException("startIndex,arrIndex", Errors.NEGATIVE);
+
+			if (array2 == null)
+				return 1;
 
 			int lArr2 = array2.Length;
 
@@ -185,6 +188,9 @@ namespace LorviTro.Txt
 
 				throw new ArgumentOutOfRangeException("count", count, Errors.NEGATIVE);
 			}
+
+			if (array2 == null)
+				return 1;
 
 			int lArr2 = array2.Length;
 
