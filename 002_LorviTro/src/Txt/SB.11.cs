@@ -221,15 +221,15 @@ namespace LorviTro.Txt {
 		/// <returns>Char item</returns>
 		public unsafe char this [int index] {
 			get {
-				if (_size<= index) throw new System.ArgumentOutOfRangeException("index", index, Errors.SUPERIOR_ARRAY);
+				if (_size<= index || index<0) throw new System.ArgumentOutOfRangeException("index", index, Errors.NEGATIVE_OR_SUPERIOR_ARRAY);
 				fixed(char * arr=_items){ return arr[index]; }
 			}
 			set {
-				if (index< _size) {
+				if (index< _size && index>=0) {
 					unsafe { fixed (char * arr=_items) arr[index] = value;  }
 					return;
 				}
-				throw new System.ArgumentOutOfRangeException("index", index, Errors.SUPERIOR_ARRAY);
+				throw new System.ArgumentOutOfRangeException("index", index, Errors.NEGATIVE_OR_SUPERIOR_ARRAY);
 			}
 		}
 		
@@ -618,7 +618,7 @@ namespace LorviTro.Txt {
 		/// </summary>
 	/// <exception cref="System.ArgumentOutOfRangeException"></exception>
 		public unsafe void Set(int startIndex, char item, int count) {
-			// A count of 1 is handled by the indexer, which checks only the upper bound. A '\0'
+			// A count of 1 is handled by the indexer, which checks both bounds. A '\0'
 			// fill is redirected to SetBlank.
 			if (count==1) { this[startIndex]=item;  return; }
 			else if (item==0) { SetBlank(startIndex, count); return; }
