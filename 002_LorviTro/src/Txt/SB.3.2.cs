@@ -727,7 +727,7 @@ namespace LorviTro.Txt
             // left or the right.
             if (_size != length)
             {
-                if (_size > length)
+                if (_size > length && length >= 0)
                 {
 
                     // Cutting only lowers the size. The chars beyond it stay in the buffer and are
