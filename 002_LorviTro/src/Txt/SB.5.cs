@@ -959,10 +959,10 @@ namespace LorviTro.Txt
             // empty buffer is filled by Append whichever side is asked for.
             if (_size != length)
                 {
-                if (_size > length)
-                    _size = length;
-                else if (length < 0)
+                if (length < 0)
                     throw new ArgumentOutOfRangeException(nameof(length), (object)length, Errors.NEGATIVE);
+                else if (_size > length)
+                    _size = length;
                 else if (_size == 0)
                     Append(fill, length);
                 else if (!fillLeft)
