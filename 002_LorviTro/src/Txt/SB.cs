@@ -381,7 +381,7 @@ namespace LorviTro.Txt {
 		
 		public char this[int index] {
 			get { 
-				if (_size <= index) {
+				if (_size <= index || index < 0) {
 					throw new ArgumentOutOfRangeException( "index", index, Lit.Errors.SUPERIOR_ARRAY );
 				}
 				
@@ -390,7 +390,7 @@ namespace LorviTro.Txt {
 				}
 			}
 			set {
-				if (index < _size) {
+				if (index < _size && index >= 0) {
 					fixed (char* p = strings) {
 						*(p + index) = value;
 					}
@@ -632,7 +632,7 @@ namespace LorviTro.Txt {
 		/// </summary>
 		public unsafe void CopyTo(char[] arr, int startIndex, int count) {
 
-			if (startIndex > _size || startIndex < 0 || count < 0 || count > arr.Length) {
+			if (startIndex > _size || startIndex < 0 || count < 0 || count > arr.Length || count > _size - startIndex) {
 				throw new ArgumentOutOfRangeException("startIndex,count", Lit.Errors.NEGATIVE_OR_SUPERIOR_ARRAY);
 			}
 			
