@@ -816,11 +816,11 @@ namespace LorviTro.Uti
                     break;
             }
 
-            // The text lists count consecutive units, starting at items[first] with unit fpi. Each
-            // later call moves first forward one slot and steps fpi down one unit with --fpi,
-            // which needs neighbouring units to be one apart in PeriodItem. Items before the last
-            // two end in ', ', the second-to-last ends in ' y ', and the last ends in a dot or
-            // nothing.
+            // The text lists count non-zero units, starting at items[first] with unit fpi. Each
+            // later call moves first forward to the next non-zero slot through nextItem, stepping
+            // fpi down one unit per slot, which needs neighbouring units to be one apart in
+            // PeriodItem. Items before the last two end in ', ', the second-to-last ends in ' y ',
+            // and the last ends in a dot or nothing.
             switch (count)
             {
                 case 0:
@@ -857,7 +857,7 @@ namespace LorviTro.Uti
                     fixed (char* pstr = str)
                     {
                         Time.fillSP(pstr, ref count, items[first], fpi, 'y', false, startUpper);
-                        Time.fillSP(pstr, ref count, items[++first], --fpi, '\0', endDot, false);
+                        Time.fillSP(pstr, ref count, Time.nextItem(items, ref first, ref fpi), fpi, '\0', endDot, false);
                         *(((int*)pstr) - 1) = count; // set length
                     }
                     return str;
@@ -869,8 +869,8 @@ namespace LorviTro.Uti
                     fixed (char* pstr = str)
                     {
                         Time.fillSP(pstr, ref count, items[first], fpi, ',', false, startUpper);
-                        Time.fillSP(pstr, ref count, items[++first], --fpi, 'y', false, false);
-                        Time.fillSP(pstr, ref count, items[++first], --fpi, '\0', endDot, false);
+                        Time.fillSP(pstr, ref count, Time.nextItem(items, ref first, ref fpi), fpi, 'y', false, false);
+                        Time.fillSP(pstr, ref count, Time.nextItem(items, ref first, ref fpi), fpi, '\0', endDot, false);
                         *(((int*)pstr) - 1) = count; // set length
                     }
                     return str;
@@ -883,9 +883,9 @@ namespace LorviTro.Uti
                     fixed (char* pstr = str)
                     {
                         Time.fillSP(pstr, ref count, items[first], fpi, ',', false, startUpper);
-                        Time.fillSP(pstr, ref count, items[++first], --fpi, ',', false, false);
-                        Time.fillSP(pstr, ref count, items[++first], --fpi, 'y', false, false);
-                        Time.fillSP(pstr, ref count, items[++first], --fpi, '\0', endDot, false);
+                        Time.fillSP(pstr, ref count, Time.nextItem(items, ref first, ref fpi), fpi, ',', false, false);
+                        Time.fillSP(pstr, ref count, Time.nextItem(items, ref first, ref fpi), fpi, 'y', false, false);
+                        Time.fillSP(pstr, ref count, Time.nextItem(items, ref first, ref fpi), fpi, '\0', endDot, false);
                         *(((int*)pstr) - 1) = count; // set length
                     }
                     return str;
@@ -898,26 +898,26 @@ namespace LorviTro.Uti
                     fixed (char* pstr = str)
                     {
                         Time.fillSP(pstr, ref count, items[first], fpi, ',', false, startUpper);
-                        Time.fillSP(pstr, ref count, items[++first], --fpi, ',', false, false);
-                        Time.fillSP(pstr, ref count, items[++first], --fpi, ',', false, false);
-                        Time.fillSP(pstr, ref count, items[++first], --fpi, 'y', false, false);
-                        Time.fillSP(pstr, ref count, items[++first], --fpi, '\0', endDot, false);
+                        Time.fillSP(pstr, ref count, Time.nextItem(items, ref first, ref fpi), fpi, ',', false, false);
+                        Time.fillSP(pstr, ref count, Time.nextItem(items, ref first, ref fpi), fpi, ',', false, false);
+                        Time.fillSP(pstr, ref count, Time.nextItem(items, ref first, ref fpi), fpi, 'y', false, false);
+                        Time.fillSP(pstr, ref count, Time.nextItem(items, ref first, ref fpi), fpi, '\0', endDot, false);
                         *(((int*)pstr) - 1) = count; // set length
                     }
                     return str;
                 case 6:
-                    // Six consecutive items reach from the first unit down to ticks, which is only
-                    // possible when first is 0 or 1.
+                    // Six non-zero items leave at most one zero slot, which is only possible when
+                    // first is 0 or 1.
                     str = Mutables.Create(0, 133);
                     count = 0;
                     fixed (char* pstr = str)
                     {
                         Time.fillSP(pstr, ref count, items[first], fpi, ',', false, startUpper);
-                        Time.fillSP(pstr, ref count, items[++first], --fpi, ',', false, false);
-                        Time.fillSP(pstr, ref count, items[++first], --fpi, ',', false, false);
-                        Time.fillSP(pstr, ref count, items[++first], --fpi, ',', false, false);
-                        Time.fillSP(pstr, ref count, items[++first], --fpi, 'y', false, false);
-                        Time.fillSP(pstr, ref count, items[++first], --fpi, '\0', endDot, false);
+                        Time.fillSP(pstr, ref count, Time.nextItem(items, ref first, ref fpi), fpi, ',', false, false);
+                        Time.fillSP(pstr, ref count, Time.nextItem(items, ref first, ref fpi), fpi, ',', false, false);
+                        Time.fillSP(pstr, ref count, Time.nextItem(items, ref first, ref fpi), fpi, ',', false, false);
+                        Time.fillSP(pstr, ref count, Time.nextItem(items, ref first, ref fpi), fpi, 'y', false, false);
+                        Time.fillSP(pstr, ref count, Time.nextItem(items, ref first, ref fpi), fpi, '\0', endDot, false);
                         *(((int*)pstr) - 1) = count; // set length
                     }
                     return str;
@@ -929,12 +929,12 @@ namespace LorviTro.Uti
                     fixed (char* pstr = str)
                     {
                         Time.fillSP(pstr, ref count, items[first], fpi, ',', false, startUpper);
-                        Time.fillSP(pstr, ref count, items[++first], --fpi, ',', false, false);
-                        Time.fillSP(pstr, ref count, items[++first], --fpi, ',', false, false);
-                        Time.fillSP(pstr, ref count, items[++first], --fpi, ',', false, false);
-                        Time.fillSP(pstr, ref count, items[++first], --fpi, ',', false, false);
-                        Time.fillSP(pstr, ref count, items[++first], --fpi, 'y', false, false);
-                        Time.fillSP(pstr, ref count, items[++first], --fpi, '\0', endDot, false);
+                        Time.fillSP(pstr, ref count, Time.nextItem(items, ref first, ref fpi), fpi, ',', false, false);
+                        Time.fillSP(pstr, ref count, Time.nextItem(items, ref first, ref fpi), fpi, ',', false, false);
+                        Time.fillSP(pstr, ref count, Time.nextItem(items, ref first, ref fpi), fpi, ',', false, false);
+                        Time.fillSP(pstr, ref count, Time.nextItem(items, ref first, ref fpi), fpi, ',', false, false);
+                        Time.fillSP(pstr, ref count, Time.nextItem(items, ref first, ref fpi), fpi, 'y', false, false);
+                        Time.fillSP(pstr, ref count, Time.nextItem(items, ref first, ref fpi), fpi, '\0', endDot, false);
                         *(((int*)pstr) - 1) = count; // set length
                     }
                     return str;
@@ -1142,7 +1142,7 @@ namespace LorviTro.Uti
                     fixed (char* pstr = str)
                     {
                         Time.fillEN(pstr, ref count, items[first], fpi, 'y', false, startUpper);
-                        Time.fillEN(pstr, ref count, items[++first], --fpi, '\0', endDot, false);
+                        Time.fillEN(pstr, ref count, Time.nextItem(items, ref first, ref fpi), fpi, '\0', endDot, false);
                         *(((int*)pstr) - 1) = count; // set length
                     }
                     return str;
@@ -1154,8 +1154,8 @@ namespace LorviTro.Uti
                     fixed (char* pstr = str)
                     {
                         Time.fillEN(pstr, ref count, items[first], fpi, ',', false, startUpper);
-                        Time.fillEN(pstr, ref count, items[++first], --fpi, 'y', false, false);
-                        Time.fillEN(pstr, ref count, items[++first], --fpi, '\0', endDot, false);
+                        Time.fillEN(pstr, ref count, Time.nextItem(items, ref first, ref fpi), fpi, 'y', false, false);
+                        Time.fillEN(pstr, ref count, Time.nextItem(items, ref first, ref fpi), fpi, '\0', endDot, false);
                         *(((int*)pstr) - 1) = count; // set length
                     }
                     return str;
@@ -1167,9 +1167,9 @@ namespace LorviTro.Uti
                     fixed (char* pstr = str)
                     {
                         Time.fillEN(pstr, ref count, items[first], fpi, ',', false, startUpper);
-                        Time.fillEN(pstr, ref count, items[++first], --fpi, ',', false, false);
-                        Time.fillEN(pstr, ref count, items[++first], --fpi, 'y', false, false);
-                        Time.fillEN(pstr, ref count, items[++first], --fpi, '\0', endDot, false);
+                        Time.fillEN(pstr, ref count, Time.nextItem(items, ref first, ref fpi), fpi, ',', false, false);
+                        Time.fillEN(pstr, ref count, Time.nextItem(items, ref first, ref fpi), fpi, 'y', false, false);
+                        Time.fillEN(pstr, ref count, Time.nextItem(items, ref first, ref fpi), fpi, '\0', endDot, false);
                         *(((int*)pstr) - 1) = count; // set length
                     }
                     return str;
@@ -1179,10 +1179,10 @@ namespace LorviTro.Uti
                     fixed (char* pstr = str)
                     {
                         Time.fillEN(pstr, ref count, items[first], fpi, ',', false, startUpper);
-                        Time.fillEN(pstr, ref count, items[++first], --fpi, ',', false, false);
-                        Time.fillEN(pstr, ref count, items[++first], --fpi, ',', false, false);
-                        Time.fillEN(pstr, ref count, items[++first], --fpi, 'y', false, false);
-                        Time.fillEN(pstr, ref count, items[++first], --fpi, '\0', endDot, false);
+                        Time.fillEN(pstr, ref count, Time.nextItem(items, ref first, ref fpi), fpi, ',', false, false);
+                        Time.fillEN(pstr, ref count, Time.nextItem(items, ref first, ref fpi), fpi, ',', false, false);
+                        Time.fillEN(pstr, ref count, Time.nextItem(items, ref first, ref fpi), fpi, 'y', false, false);
+                        Time.fillEN(pstr, ref count, Time.nextItem(items, ref first, ref fpi), fpi, '\0', endDot, false);
                         *(((int*)pstr) - 1) = count; // set length
                     }
                     return str;
@@ -1192,11 +1192,11 @@ namespace LorviTro.Uti
                     fixed (char* pstr = str)
                     {
                         Time.fillEN(pstr, ref count, items[first], fpi, ',', false, startUpper);
-                        Time.fillEN(pstr, ref count, items[++first], --fpi, ',', false, false);
-                        Time.fillEN(pstr, ref count, items[++first], --fpi, ',', false, false);
-                        Time.fillEN(pstr, ref count, items[++first], --fpi, ',', false, false);
-                        Time.fillEN(pstr, ref count, items[++first], --fpi, 'y', false, false);
-                        Time.fillEN(pstr, ref count, items[++first], --fpi, '\0', endDot, false);
+                        Time.fillEN(pstr, ref count, Time.nextItem(items, ref first, ref fpi), fpi, ',', false, false);
+                        Time.fillEN(pstr, ref count, Time.nextItem(items, ref first, ref fpi), fpi, ',', false, false);
+                        Time.fillEN(pstr, ref count, Time.nextItem(items, ref first, ref fpi), fpi, ',', false, false);
+                        Time.fillEN(pstr, ref count, Time.nextItem(items, ref first, ref fpi), fpi, 'y', false, false);
+                        Time.fillEN(pstr, ref count, Time.nextItem(items, ref first, ref fpi), fpi, '\0', endDot, false);
                         *(((int*)pstr) - 1) = count; // set length
                     }
                     return str;
@@ -1208,12 +1208,12 @@ namespace LorviTro.Uti
                     fixed (char* pstr = str)
                     {
                         Time.fillEN(pstr, ref count, items[first], fpi, ',', false, startUpper);
-                        Time.fillEN(pstr, ref count, items[++first], --fpi, ',', false, false);
-                        Time.fillEN(pstr, ref count, items[++first], --fpi, ',', false, false);
-                        Time.fillEN(pstr, ref count, items[++first], --fpi, ',', false, false);
-                        Time.fillEN(pstr, ref count, items[++first], --fpi, ',', false, false);
-                        Time.fillEN(pstr, ref count, items[++first], --fpi, 'y', false, false);
-                        Time.fillEN(pstr, ref count, items[++first], --fpi, '\0', endDot, false);
+                        Time.fillEN(pstr, ref count, Time.nextItem(items, ref first, ref fpi), fpi, ',', false, false);
+                        Time.fillEN(pstr, ref count, Time.nextItem(items, ref first, ref fpi), fpi, ',', false, false);
+                        Time.fillEN(pstr, ref count, Time.nextItem(items, ref first, ref fpi), fpi, ',', false, false);
+                        Time.fillEN(pstr, ref count, Time.nextItem(items, ref first, ref fpi), fpi, ',', false, false);
+                        Time.fillEN(pstr, ref count, Time.nextItem(items, ref first, ref fpi), fpi, 'y', false, false);
+                        Time.fillEN(pstr, ref count, Time.nextItem(items, ref first, ref fpi), fpi, '\0', endDot, false);
                         *(((int*)pstr) - 1) = count; // set length
                     }
                     return str;
@@ -1548,6 +1548,20 @@ namespace LorviTro.Uti
                 }
             }
         }
+
+        /// <summary>
+        /// Moves first to the next non-zero slot, steps fpi down one unit per slot moved, and
+        /// returns the value in that slot.
+        /// </summary>
+        private static unsafe long nextItem(long* items, ref int first, ref PeriodItem fpi)
+        {
+            do
+            {
+                ++first;
+                --fpi;
+            } while (items[first] == 0);
+            return items[first];
+        }
         #endregion
 
 
@@ -1803,13 +1817,13 @@ namespace LorviTro.Uti
                 {
                     // onlyDate still gives a full timestamp with the time written as midnight, so
                     // every result has the same 19-character shape, 21 with quotes.
-                    return '\'' + dt.ToString("yyyy-MM-dd") + " 00:00:00'";
+                    return '\'' + dt.ToString("yyyy-MM-dd", Texts.CulInfoInvariant) + " 00:00:00'";
                 }
                 else
                 {
                     // HH is the 24-hour clock, so afternoon hours read 13 to 23 with no AM/PM
                     // marker.
-                    return '\'' + dt.ToString("yyyy-MM-dd HH:mm:ss") + '\'';
+                    return '\'' + dt.ToString("yyyy-MM-dd HH:mm:ss", Texts.CulInfoInvariant) + '\'';
                 }
             }
             else
@@ -1822,11 +1836,11 @@ namespace LorviTro.Uti
                 if (onlyDate)
                 {
                     // The date-only form without quotes, still padded with a midnight time.
-                    return dt.ToString("yyyy-MM-dd") + " 00:00:00";
+                    return dt.ToString("yyyy-MM-dd", Texts.CulInfoInvariant) + " 00:00:00";
                 }
                 else
                 {
-                    return dt.ToString("yyyy-MM-dd HH:mm:ss");
+                    return dt.ToString("yyyy-MM-dd HH:mm:ss", Texts.CulInfoInvariant);
                 }
             }
         }
