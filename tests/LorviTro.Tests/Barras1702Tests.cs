@@ -86,6 +86,13 @@ namespace LorviTro.Tests
                 expected.Append("1101");
                 Assert.Equal(expected.ToString(), row.ToString());
             }
+            // With no horizontal margin the vertical one adds no height, so the bars start at the top row.
+            using (Bitmap bmp = barras.GenerarImagen(576, 20, 0, 5, 0d, 0, "", FontStyle.Regular,
+                new SolidBrush(Color.Black), 0, 0, 0f, 0f, false, true, true, 1152, null, null))
+            {
+                Assert.Equal(20, bmp.Height);
+                Assert.Equal(0, bmp.GetPixel(0, 0).R);
+            }
         }
     }
 }

@@ -355,7 +355,7 @@ namespace LorviTro.com.Rutinas {
         altoCod = altoCodigo;
         altoEspCod = altoEspacio;
         MargenV2 = MargenY;
-        MargenY = margenV;
+        MargenY = MargenV2 >> 1;
       }
 
       Bitmap bmpTxt = null;
