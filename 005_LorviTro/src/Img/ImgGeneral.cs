@@ -69,17 +69,23 @@ namespace LorviTro.Img {
                     }
             }
             BitmapData bdOrig = bmOrig.LockBits(rOrig, ImageLockMode.ReadOnly, pF);
-            // The rectangle is reused for the destination lock: same width and height, moved to
-            // the destination origin.
-            rOrig.X = destX;
-            rOrig.Y = destY;
-            // Both locks share pF so the lower overload's pixel format equality check passes.
-            BitmapData bdDest = bmDest.LockBits(rOrig, ImageLockMode.WriteOnly, pF);
-            // copy
-            Bitmap32Copy(bdOrig, bdDest);
-            // finishing
-            bmOrig.UnlockBits(bdOrig);
-            bmDest.UnlockBits(bdDest);
+            try {
+                // The rectangle is reused for the destination lock: same width and height, moved to
+                // the destination origin.
+                rOrig.X = destX;
+                rOrig.Y = destY;
+                // Both locks share pF so the lower overload's pixel format equality check passes.
+                BitmapData bdDest = bmDest.LockBits(rOrig, ImageLockMode.WriteOnly, pF);
+                try {
+                    // copy
+                    Bitmap32Copy(bdOrig, bdDest);
+                } finally {
+                    // finishing
+                    bmDest.UnlockBits(bdDest);
+                }
+            } finally {
+                bmOrig.UnlockBits(bdOrig);
+            }
         }
         /// <summary>
         /// The destination may be larger than the source; only the source width and height are
