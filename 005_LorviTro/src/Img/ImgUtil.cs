@@ -138,7 +138,9 @@ namespace LorviTro.Img {
                 // A background whose ARGB is zero skips the fill; the new 32bpp ARGB bitmap is
                 // left as created.
                 Graphics g = GetGraphics(bmTmp, bgFill != 0, bg);
-                g.DrawString(text, font, brush, 0f, 0f, new StringFormat(0, 0));
+                using (StringFormat fmt = new StringFormat(0, 0)) {
+                    g.DrawString(text, font, brush, 0f, 0f, fmt);
+                }
                 g.Dispose();
             }
             font.Dispose();
@@ -146,6 +148,7 @@ namespace LorviTro.Img {
             // text; an empty area means nothing was drawn and the method throws.
             Rectangle r = ImgComp.AreaArgb32(bgFill, bmTmp, 0, 0, widthUnderEstimate, height);
             if (r.IsEmpty) {
+                bmTmp.Dispose();
                 throw new Exception(Lit.Errors.UNEXPECTED);
             }
             // Height keeps the ink's aspect ratio at the requested width; e.g. ink 300x60 scaled
@@ -192,7 +195,11 @@ namespace LorviTro.Img {
             sf.SetMeasurableCharacterRanges(new CharacterRange[] { new CharacterRange(0, L) });
             // The layout box is L em-sizes wide so a single line should fit; the Right edge of the
             // one range is the width.
-            float result = g.MeasureCharacterRanges(text, font, new RectangleF(0f, 0f, L * font.Size, (float)font.Height), sf)[0].GetBounds(g).Right;
+            Region[] regions = g.MeasureCharacterRanges(text, font, new RectangleF(0f, 0f, L * font.Size, (float)font.Height), sf);
+            float result = regions[0].GetBounds(g).Right;
+            foreach (Region region in regions) {
+                region.Dispose();
+            }
             sf.Dispose();
             return result;
         }
