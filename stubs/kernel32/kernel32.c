@@ -1,7 +1,7 @@
 /*
  * Stand-in for kernel32.dll, which Linux does not have: only the functions that the LorviTro
  * library calls (IniReader, CodePage, Heap, FileTime, Info, Beeps). Mono loads it in place of
- * kernel32.dll through the dllmap in LorviTro.dll.config; 002_LorviTro/LorviTro.csproj builds it
+ * kernel32.dll through the dllmap in LorviTro.dll.config; LorviTro/LorviTro.csproj builds it
  * with gcc into libkernel32.so beside the library.
  *
  * Each function does its work on this machine: INI files are read and written on disk, code pages
