@@ -8,7 +8,7 @@ using LorviTro.Lit;
 
 namespace LorviTro.Txt {
     public sealed unsafe partial class SB {
-        // Bits of _flags: 256 is the exact-append bit that SB.11.cs tests; the line-ending bits follow it.
+        // Bits of _flags: 256 is the exact-append bit that SB.cs tests; the line-ending bits follow it.
         const uint _FlagAppEx = 256, _FlagExplicitFormat = 512, _FlagUseUnix = 1024;
         // Position returned by the searches when nothing is found.
         const int _NPOS = -1;
