@@ -1378,50 +1378,50 @@ namespace BarcodeVoucher
 
 			// Prints with the user brush only when it is opaque black; otherwise a new black brush
 			// is used.
-			SolidBrush bla= actualBrush.Color.ToArgb()==NEGRO_OPACO?
+			SolidBrush pincelNegro= actualBrush.Color.ToArgb()==NEGRO_OPACO?
 				actualBrush:new SolidBrush(ImgUtil.Black); 
 			// The title uses 1.5 times the body size, is centered across the printable width and
 			// is followed by a blank line.
-			Font imprimir=ImgUtil.GetFont(ImgLiterals.ARIAL,ImgLiterals.COURIER_NEW,(posV*1.5f),FontStyle.Bold,GraphicsUnit.Point);
+			Font fuenteNegrita=ImgUtil.GetFont(ImgLiterals.ARIAL,ImgLiterals.COURIER_NEW,(posV*1.5f),FontStyle.Bold,GraphicsUnit.Point);
 			StringFormat deCentre= new StringFormat(formato);
 			deCentre.Alignment= StringAlignment.Center;
 
-			float altoLinea= imprimir.Height;
-			g.DrawString(Literales.PRINT_TITULO,imprimir,bla,new RectangleF(hi,y,wi,altoLinea),deCentre);
+			float altoLinea= fuenteNegrita.Height;
+			g.DrawString(Literales.PRINT_TITULO,fuenteNegrita,pincelNegro,new RectangleF(hi,y,wi,altoLinea),deCentre);
 			y+= altoLinea+altoLinea;
 
 			deCentre.Dispose();
-			imprimir.Dispose();
+			fuenteNegrita.Dispose();
 
-			imprimir= ImgUtil.GetFont(ImgLiterals.COURIER_NEW,ImgLiterals.ARIAL,posV,FontStyle.Bold,GraphicsUnit.Point);
-			Font s = ImgUtil.GetFont(ImgLiterals.COURIER_NEW,ImgLiterals.ARIAL,posV,FontStyle.Regular,GraphicsUnit.Point);
-			altoLinea= s.Height;
+			fuenteNegrita= ImgUtil.GetFont(ImgLiterals.COURIER_NEW,ImgLiterals.ARIAL,posV,FontStyle.Bold,GraphicsUnit.Point);
+			Font fuenteNormal = ImgUtil.GetFont(ImgLiterals.COURIER_NEW,ImgLiterals.ARIAL,posV,FontStyle.Regular,GraphicsUnit.Point);
+			altoLinea= fuenteNormal.Height;
 
-			g.DrawString(Literales.PRINT_CUIT,s, bla, hi,y, formato);
-			g.DrawString(barras.CUIT,imprimir, bla, ini, y, formato);
+			g.DrawString(Literales.PRINT_CUIT,fuenteNormal, pincelNegro, hi,y, formato);
+			g.DrawString(barras.CUIT,fuenteNegrita, pincelNegro, ini, y, formato);
 			
 			y+=altoLinea;
-			g.DrawString(Literales.PRINT_CAI,s, bla, hi, y, formato);
-			g.DrawString(barras.CAI,imprimir, bla, ini, y, formato);
+			g.DrawString(Literales.PRINT_CAI,fuenteNormal, pincelNegro, hi, y, formato);
+			g.DrawString(barras.CAI,fuenteNegrita, pincelNegro, ini, y, formato);
 
 			y+=altoLinea;
-			g.DrawString(Literales.PRINT_PV,s, bla, hi, y, formato);
-			g.DrawString(barras.PV.ToString(),imprimir, bla, ini, y, formato);
+			g.DrawString(Literales.PRINT_PV,fuenteNormal, pincelNegro, hi, y, formato);
+			g.DrawString(barras.PV.ToString(),fuenteNegrita, pincelNegro, ini, y, formato);
 
 			y+=altoLinea;
-			g.DrawString(Literales.PRINT_TC,s, bla, hi, y, formato);
-			g.DrawString(barras.TC.ToString(),imprimir, bla, ini, y, formato);
+			g.DrawString(Literales.PRINT_TC,fuenteNormal, pincelNegro, hi, y, formato);
+			g.DrawString(barras.TC.ToString(),fuenteNegrita, pincelNegro, ini, y, formato);
 
 			y+=altoLinea;
-			g.DrawString(Literales.PRINT_VENCIMIENTO,s, bla, hi,y, formato);
-			g.DrawString(barras.Vencimiento.ToLongDateString(),imprimir, bla, ini, y, formato);
+			g.DrawString(Literales.PRINT_VENCIMIENTO,fuenteNormal, pincelNegro, hi,y, formato);
+			g.DrawString(barras.Vencimiento.ToLongDateString(),fuenteNegrita, pincelNegro, ini, y, formato);
 
 			y+=altoLinea;
-			g.DrawString(Literales.PRINT_CB,s, bla, hi, y, formato);
-			g.DrawString(codigo,imprimir, bla, ini, y, formato);
+			g.DrawString(Literales.PRINT_CB,fuenteNormal, pincelNegro, hi, y, formato);
+			g.DrawString(codigo,fuenteNegrita, pincelNegro, ini, y, formato);
 
 			y+=altoLinea+altoLinea;
-			g.DrawString(Literales.PRINT_MUESTRA,imprimir, bla, hi, y, formato);
+			g.DrawString(Literales.PRINT_MUESTRA,fuenteNegrita, pincelNegro, hi, y, formato);
 			y+=altoLinea;
 
 			// With mVert checked, adds the top margin as it would appear in the image:
@@ -1442,7 +1442,7 @@ namespace BarcodeVoucher
 				(propT<0.9652777777777778)? align: 0,
 				fontName,
 				fontStyle,
-				bla,
+				pincelNegro,
 				wImg,0,
 				g.DpiX,
 				g.DpiY,				
@@ -1458,11 +1458,11 @@ namespace BarcodeVoucher
 			// Everything fits on a single page.
 			ev.HasMorePages=false;
 			img.Dispose();
-			s.Dispose();
-			imprimir.Dispose();
+			fuenteNormal.Dispose();
+			fuenteNegrita.Dispose();
 			formato.Dispose();
-			if (bla!=actualBrush)
-				bla.Dispose();
+			if (pincelNegro!=actualBrush)
+				pincelNegro.Dispose();
 		}
 
 		/// <summary>
